@@ -2,11 +2,8 @@ using System.Drawing.Imaging;
 
 using GeneralClass;
 using OpenCvSharp;
-using OpenCvSharp.Extensions;
 
 using ImageApi;
-using Anchoframe = GeneralClass.TmXY<int, int>;
-using Skew = GeneralClass.Ltwh<int>;
 using ms = System.Diagnostics.Debug;
 
 namespace ImageAnalysis

@@ -1,0 +1,8 @@
+#!/bin/bash
+# Builds the whole solution and runs the xunit tests under Mono and Xvfb.
+# Extra arguments go to the xunit console runner (for example: -class Checkmates.Tests.LibraryTests).
+set -e
+cd "$(dirname "$0")/.."
+dotnet build Checkmates.sln -c Release -nologo -v q
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1200x24" mono "$runner" artifacts/bin/Checkmates.Tests/release/Checkmates.Tests.dll -noshadow -parallel none "$@"
