@@ -25,20 +25,19 @@ namespace Checkmates
         /// </summary>
         public static string RootPath
         {
-            // This getter recomputes the path on every read, so any value given to the setter is
-            // replaced on the next get. Only the folder under CommonApplicationData is ever
-            // returned.
+            // Until the setter is given a path (ROOTPATH in system.ini, the root-folder menu),
+            // the folder under CommonApplicationData is used.
             get
             {
-                rootPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), SystemName);
-                if (!Directory.Exists(rootPath))
+                if (rootPath == null)
                 {
-                    // The drive-root folder is only checked so the user can be warned. It is never
-                    // used as the root path.
+                    rootPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), SystemName);
+                    // The drive-root folder is only checked so the user can be warned, once, when
+                    // an old installation is still there. It is never used as the root path.
                     string chkPath = "C:\\" + SystemName;
-                    if (!Directory.Exists(chkPath))
+                    if (!Directory.Exists(rootPath) && Directory.Exists(chkPath))
                     {
-                        System.Windows.Forms.MessageBox.Show("パス[ " + chkPath + " ]は旧システムです。\\n\\r消去願います。", "エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        System.Windows.Forms.MessageBox.Show("パス[ " + chkPath + " ]は旧システムです。\n消去願います。", "エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     }
                 }
 
@@ -515,11 +514,8 @@ namespace Checkmates
         /// <returns></returns>
         public static string SystemGet(string SyetemName)
         {
-            // The path is built directly instead of through RootPath, so reading a setting never
-            // shows the RootPath warning dialog.
-            rootPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), SystemName);
-
-            string iniFile = Path.Combine(rootPath, "system.ini");
+            // The same system.ini that WriteIni writes, in the root folder in use.
+            string iniFile = Path.Combine(RootPath, "system.ini");
 
             // A missing or unreadable ini yields "", which callers such as FourDigitYear treat as
             // "not set".
@@ -845,6 +841,16 @@ namespace Checkmates
         /// value.
         /// </summary>
         public static int ReadFlag = 0;
+
+        /// <summary>
+        /// ReadFlag の値
+        /// </summary>
+        public enum ENUM_ReadFlag
+        {
+            None = 0,
+            Load = 1,
+            Regenerate = 2,
+        }
 
         /// <summary>
         /// OCR変換

@@ -221,3 +221,7 @@ namespace Checkmates
         #endregion
     }
 }
+
+namespace Checkmates.Source
+{
+}

@@ -353,11 +353,25 @@ namespace Checkmates
         /// ROOTPATH entry changes the root only for the folders created further down and for later
         /// use. It does not change where this file was read from.
         /// </summary>
+        /// <summary>
+        /// system.ini read at start. Its ROOTPATH names the root the next start uses, so a change
+        /// of root is saved there, whichever root is in use.
+        /// </summary>
+        private string startIni;
+
         private void MainMenu_Load(object sender, EventArgs e)
         {
             string line;
+            // 初回起動時など、読めるsystem.iniが無ければ既定のものを作成する
+            try
+            {
+                Directory.CreateDirectory(Common.RootPath);
+            }
+            catch { }
+            startIni = Path.Combine(Common.RootPath, "system.ini");
+            CreateDefaultSystemIni(startIni);
             // ルートパスの取得
-            string[] ini = FileReader.Read(Path.Combine(Common.RootPath, "system.ini"));
+            string[] ini = FileReader.Read(startIni);
             if (ini != null)
             {
                 // Each key is matched by line prefix, and only the first matching line counts.
@@ -424,6 +438,11 @@ namespace Checkmates
                 line = ini.Where((string w) => w.StartsWith("DIFFSHIKII=")).FirstOrDefault();
                 if (!string.IsNullOrEmpty(line))
                     Common.差分閾値 = int.Parse(line.Replace("DIFFSHIKII=", ""));
+
+                // 帳票定義処理の枠サイズ・グリッド計算に使う解像度(dpi)
+                line = ini.Where((string w) => w.StartsWith("X_RESOLUTION=")).FirstOrDefault();
+                if (!string.IsNullOrEmpty(line))
+                    Common.xDPI = short.Parse(line.Replace("X_RESOLUTION=", ""));
 
                 // The toolbar button for the sheet layout screen is made visible only when the
                 // value starts with CSC2018. With an empty value, as in the default file, it keeps
@@ -729,7 +748,7 @@ namespace Checkmates
                 if (CalibrationDeskew.DeskewCalibration(ifl))
                 {
                     Process p = new Process();
-                    p.StartInfo.FileName = Application.StartupPath + @"\Calibration.exe";
+                    p.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "Calibration.exe");
                     p.StartInfo.WindowStyle = ProcessWindowStyle.Minimized;
                     // With SynchronizingObject set, Exited runs on this form's thread, so
                     // CalibrationExit can show a message box and restart the program.
@@ -901,6 +920,9 @@ OCR結果ファイル取得リトライ回数=100
 
 帳票定義=
 
+[Excel]
+CM-101=CM-101.xlsx
+
 [科目]
 科目数 = 46
 1 = 1,数学1,数学,CM-101
@@ -990,7 +1012,7 @@ OCR結果ファイル取得リトライ回数=100
 
                 // The new path is saved to the ini file before the in-memory root changes. If
                 // saving throws, the current root stays in effect.
-                Common.WriteIni("ROOTPATH", fo.Path);
+                Common.WriteIni("ROOTPATH", fo.Path, startIni);
                 Common.RootPath = labelRoot.Text = fo.Path;
                 ルートフォルダ変更CToolStripMenuItem.Text = "ルートフォルダ変更(&R) 【" + Common.RootPath + "】";
                 MessageBox.Show("ルートフォルダを変更しました。"
@@ -1040,7 +1062,7 @@ OCR結果ファイル取得リトライ回数=100
                 Directory.CreateDirectory(Path.Combine(fo.Path, Common.FourDigitYear + @"\WorkOCR"));
                 Directory.CreateDirectory(Path.Combine(fo.Path, Common.FourDigitYear + @"\WorkOMR"));
 
-                Common.WriteIni("ROOTPATH", fo.Path);
+                Common.WriteIni("ROOTPATH", fo.Path, startIni);
                 Common.RootPath = labelRoot.Text = fo.Path;
                 ルートフォルダ変更CToolStripMenuItem.Text = "ルートフォルダ変更(&R) 【" + Common.RootPath + "】";
                 MessageBox.Show("初期状態のルートフォルダが作成されました。"
@@ -1072,7 +1094,7 @@ OCR結果ファイル取得リトライ回数=100
                 // root.
                 if (!FileControl.DirectoryCopy(Common.RootPath, fo.Path)) return;
 
-                Common.WriteIni("ROOTPATH", fo.Path);
+                Common.WriteIni("ROOTPATH", fo.Path, startIni);
                 Common.RootPath = labelRoot.Text = fo.Path;
                 ルートフォルダ変更CToolStripMenuItem.Text = "ルートフォルダ変更(&R) 【" + Common.RootPath + "】";
                 MessageBox.Show("ルートフォルダの変更が終了しました、全てのデータをコピーしました。"

@@ -25,7 +25,7 @@ namespace Checkmates
             {
             RecCount = 0;
             }
-        public long init(double xstart, double ystart, double xsize, double ysize, int WakuMode, ref long Number,long OyaNumber ,int int拡大率, Boolean 右から左, Boolean 上から下,ref int RetX,ref int RetY, ref int RetXSize,ref int RetYSize,int GridMode)
+        public long init(double xstart, double ystart, double xsize, double ysize, int WakuMode, ref long Number,long OyaNumber ,int int拡大率, Boolean 右から左, Boolean 上から下,ref int RetX,ref int RetY, ref int RetXSize,ref int RetYSize,int GridMode = 0)
             {
             RecObj RecItem = new RecObj();
 
@@ -188,7 +188,7 @@ namespace Checkmates
         /// Same rules as the overload above, but only modes 1 and 2 are accepted. It also records
         /// the mark type and the width and height strings.
         /// </summary>
-        public long init(double xstart, double ystart, double xsize, double ysize, int WakuMode, ref long Number, long OyaNumber,string MarkMode,string 幅,string 高さ ,int int拡大率, Boolean 右から左, Boolean 上から下, ref int RetX, ref int RetY, ref int RetXSize, ref int RetYSize, int GridMode)
+        public long init(double xstart, double ystart, double xsize, double ysize, int WakuMode, ref long Number, long OyaNumber,string MarkMode,string 幅,string 高さ ,int int拡大率, Boolean 右から左, Boolean 上から下, ref int RetX, ref int RetY, ref int RetXSize, ref int RetYSize, int GridMode = 0)
             {
             RecObj RecItem = new RecObj();
 

@@ -5,6 +5,21 @@ namespace Checkmates
 {
     public partial class 総合成績表 : Form
     {
+        // Filled per workbook by button2_Click; only 合計点 is read back.
+        Double[] 最高得点, 最低得点, 平均点, 合計点;
+        int[] 順位, 受験者数;
+
+        public 総合成績表()
+        {
+            InitializeComponent();
+        }
+
+        // The square, for the sum of squared deviations.
+        static Double sqr(Double x)
+        {
+            return x * x;
+        }
+
         private void button2_Click(object sender, EventArgs e)
         {
             //集計開始前に初期化しておく
@@ -51,7 +66,7 @@ namespace Checkmates
                     t名称1 = dataGridView2[2, l1].Value.ToString();
                     // A separate Excel instance is started for every ticked workbook and quit
                     // below, so only one file is open at a time.
-                    xlApp = Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
+                    xlApp = new Microsoft.Office.Interop.Excel.Application();
                     xlApp.WindowState = FormWindowState.Minimized;
                     wb = xlApp.Workbooks;
                     xlApp.Visible = false;
@@ -154,10 +169,10 @@ namespace Checkmates
                     // each file.
                     ws.Close(false);
                     ws = null;
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
+                    Checkmates.Output.Excel.ExcelControl.ReleaseComObject(wb);
                     wb = null;
                     xlApp.Quit();
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(xlApp);
+                    Checkmates.Output.Excel.ExcelControl.ReleaseComObject(xlApp);
                     xlApp = null;
                     GC.Collect();
                     Application.DoEvents();

@@ -3,7 +3,6 @@ using System.IO;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using MarkSheet;
 
 namespace Checkmates
 {
@@ -14,12 +13,6 @@ namespace Checkmates
 	#endregion Comment
 	public partial class 帳票定義処理 : Form
 	{
-		#region メンバー
-
-		public static long OyaNumber;
-		public static long SeqOyaNumber;
-		#endregion
-
 		/// <summary>
 		/// セットボタン処理
 		/// </summary>

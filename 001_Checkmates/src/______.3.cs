@@ -780,9 +780,9 @@ namespace Checkmates
         private void 名称入力MToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // RecCnt is the selected record index, with -1 meaning nothing is selected; an index
-            // past RecCount is ignored.
+            // past the end of Recs is ignored.
             if (RecCnt == -1) return;
-            if (RecCnt >= recIter.RecCount) return;
+            if (RecCnt >= recIter.Recs.Count) return;
 
             // Mode 8 records are preview frames, and names cannot be set on them.
             if (recIter.Recs[(int)RecCnt].WakuMode == 8)

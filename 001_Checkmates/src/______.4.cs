@@ -108,15 +108,15 @@ namespace Checkmates {
             form1.comboBox1.Items.Clear();
             string[] cells = null;
             System.Collections.ArrayList retLst = new System.Collections.ArrayList();
-            // Choices come from FIELD_<sheet>.ini, section フィールド. Each entry must contain '=', and
-            // the first comma-separated value after it is offered. For example, "1=Name,3" offers
-            // "Name".
+            // Choices come from FIELD_<sheet>.ini, keys フィールドn. GetStringDataList returns the text
+            // after '=', and its first comma-separated value is offered. For example,
+            // "フィールド1=Name,OMR,OCR" offers "Name".
             retLst = Common.GetStringDataList((Common.RootPath + ("\\FIELD_" + (this.comboBoxOMR.Text + ".ini"))), "フィールド");
             // The blank first item lets the user pick nothing. An empty choice leaves the record
             // and grid unchanged.
             form1.comboBox1.Items.Add("");
             for (int i = 0; (i < retLst.Count); i++) {
-                cells = retLst[i].ToString().Split('=')[1].ToString().Split(',');
+                cells = retLst[i].ToString().Split(',');
                 form1.comboBox1.Items.Add(cells[0]);
             }
             form1.ShowDialog();

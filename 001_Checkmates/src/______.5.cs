@@ -101,10 +101,37 @@ namespace Checkmates
 		private System.Windows.Forms.Button button_CreateExcel;
 		private System.Windows.Forms.Button button_ExcelImport;
 
-		[System.Runtime.InteropServices.DllImport("KERNEL32.DLL")]
-		public static extern uint GetPrivateProfileString(string lpAppName,string lpKeyName,string lpDefault,System.Text.StringBuilder lpReturnedString,uint nSize,string lpFileName);
-		[System.Runtime.InteropServices.DllImport("KERNEL32.DLL")]
-		public static extern uint GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName);
+		// Managed INI reading ([section] / key=value, names compared case-insensitively, spaces trimmed):
+		// a missing file, section or key gives the default. Files are UTF-8 or Shift_JIS.
+		public static uint GetPrivateProfileString(string lpAppName,string lpKeyName,string lpDefault,System.Text.StringBuilder lpReturnedString,uint nSize,string lpFileName)
+		{
+			string val = null, section = null;
+			if (File.Exists(lpFileName))
+			{
+				byte[] bytes = File.ReadAllBytes(lpFileName);
+				string text;
+				try { text = new UTF8Encoding(false, true).GetString(bytes); }
+				catch (DecoderFallbackException) { text = Encoding.GetEncoding("Shift_JIS").GetString(bytes); }
+				foreach (string line in text.TrimStart('\uFEFF').Split('\n').Select(l => l.Trim()))
+				{
+					if (line.StartsWith("[") && line.EndsWith("]")) section = line.Substring(1, line.Length - 2).Trim();
+					else if (val == null && line.Contains("=") && string.Equals(section, lpAppName, StringComparison.OrdinalIgnoreCase)
+						&& string.Equals(line.Substring(0, line.IndexOf('=')).Trim(), lpKeyName, StringComparison.OrdinalIgnoreCase))
+						val = line.Substring(line.IndexOf('=') + 1).Trim();
+				}
+			}
+			val = val ?? lpDefault ?? "";
+			if (nSize > 0 && val.Length > nSize - 1) val = val.Substring(0, (int)nSize - 1);
+			lpReturnedString.Clear().Append(val);
+			return (uint)val.Length;
+		}
+		public static uint GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName)
+		{
+			StringBuilder buf = new StringBuilder(256);
+			if (GetPrivateProfileString(lpAppName, lpKeyName, "", buf, (uint)buf.Capacity, lpFileName) == 0) return (uint)nDefault;
+			string digits = new string(buf.ToString().TakeWhile(c => c >= '0' && c <= '9').ToArray());
+			return digits.Length == 0 ? 0 : uint.Parse(digits);
+		}
 
 		public 正答配点登録()
 		{
@@ -2734,9 +2761,9 @@ namespace Checkmates
 
 				// 保存パス
 				string outFile = Path.GetFileName(FileNm[i]);
-				// Example: RootPath\foo_bar.xlsx is written as RootPath\foo_bar.ANS. An existing
+				// Example: RootPath\foo_bar.xlsx is written as RootPath\foo_bar.ans. An existing
 				// file is passed to FileReader.Write as is.
-				outFile = Path.ChangeExtension(outFile, "ANS");
+				outFile = Path.ChangeExtension(outFile, "ans");
 				outFile = Path.Combine(Common.RootPath, outFile);
 				if(!FileReader.Write(outFile, sbuf.ToString()))
 				{
@@ -3014,8 +3041,8 @@ namespace Checkmates
 
 			// The sheet and book are released before the workbooks are closed, so that Excel can
 			// quit at the end.
-			Marshal.ReleaseComObject(workSheet);
-			Marshal.ReleaseComObject(workBook);
+			Checkmates.Output.Excel.ExcelControl.ReleaseComObject(workSheet);
+			Checkmates.Output.Excel.ExcelControl.ReleaseComObject(workBook);
 			Xls.Workbooks.Close();
 			if(SubjCode == 0)
 			{

@@ -11,8 +11,6 @@ namespace Checkmates
 {
     public partial class 帳票定義処理 : Form
     {
-        public static long OyaNumber;
-
         /// <summary>
         /// Handles every pointer move over the form image. With the left button held, it resizes or
         /// moves the frame at RecCnt according to the current cursor shape. Without a button, it

@@ -531,7 +531,7 @@ namespace ImageApi.Mark
 
                 WriteMatFolderOneLevelUp(res, fName);
 
-                return (List<Point>)(object)myContours;
+                return myContours.SelectMany(c => c).ToList();
             }
 
         }

@@ -42,7 +42,7 @@ namespace ImageAnalysis {
             var alignmentX  = meta.LeftAlignmentMarkCell * (dpi * meta.SpacingX);    // if LeftAlignmentMarkCell is negative, Alignment* is negative number, left is increased
             // The shift is applied only while it leaves a positive offset, otherwise the plain
             // mark offset is kept.
-            rankX           = rankX > alignmentX ? rankX - alignmentX : rankX;      // must rely on positive number
+            rankX           = (float)(rankX > alignmentX ? rankX - alignmentX : rankX);      // must rely on positive number
             var rankY       = dpi * meta.TopSkewMarkOffset;
             var width       = dpi * meta.MarkWidth;
             var tmHeight    = dpi * meta.TmHeight;

@@ -22,6 +22,9 @@ namespace ImageAnalysis
         /// 900×1200
         /// </summary>
         W900H1200,
+
+        DOC_B4 = W850H1200,
+        canaeru = W850H1200,
     }
 
     /// <summary>
@@ -37,6 +40,9 @@ namespace ImageAnalysis
         InLine6H6V,
         InLine6H5V,
         InLine6H8V,
+
+        Imageing_Origin = InLine6H6V,
+        Normal = InLine6H6V,
     }
     #endregion プロパティ
 }

@@ -18,8 +18,8 @@ namespace ImageAnalysis {
         [Conditional( "DEBUG_VIEW" )]
         public static void ShowIm025( string title, Mat imagex ) {
             using( var por = new Mat() ) {
-                // Size.Zero lets the 0.25 scale factors decide the output size.
-                Cv2.Resize( imagex, por, dsize: Size.Zero, fx: 0.25, fy: 0.25, interpolation: InterpolationFlags.Lanczos4 );
+                // An empty size lets the 0.25 scale factors decide the output size.
+                Cv2.Resize( imagex, por, dsize: new Size(), fx: 0.25, fy: 0.25, interpolation: InterpolationFlags.Lanczos4 );
                 using( new Window( title, por ) ) {
                     Cv2.WaitKey( 0 );
                 }

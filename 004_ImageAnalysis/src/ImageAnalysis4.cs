@@ -99,7 +99,7 @@ namespace ImageAnalysis
                         // pair is released in finally.
                         imGray = img.CvtColor(ColorConversionCodes.RGB2GRAY);
 
-                        (var p, var isC) = deSkew.GetQuadrangleVertices2(sk, imGray);
+                        (var p, var isC) = deSkew.GetQuadrangleVertices3(sk, imGray);
                         if (p != null)
                         {
                             var boundSize = new OpenCvSharp.Size(sk.FormPixX, sk.FormPixY);

@@ -92,7 +92,7 @@ namespace ImageAnalysis
 
                                         // Only the ROIs, the second element of the result, are
                                         // used to blank everything except the black content.
-                                        var rectRois = deSkew.GetContourAndSkewFormIdRectAfterDeskew(sk, img).Item2;
+                                        var rectRois = deSkew.GetContourAndSkewFormIdRectAfterDeskewTmInside(sk, img).Item2;
 
                                         Mat gray = null;
                                         gray = rc.LeaveBlack(img, rectRois).CvtColor(ColorConversionCodes.RGB2GRAY);

@@ -281,6 +281,12 @@ namespace ImageAnalysis
         /// <param name="bgr"></param>
         /// <param name="skewsAndFormid"></param>
         /// <param name="res"></param>
+        internal Mat LeaveBlack(Mat bgr, Rect[] skewsAndFormid)
+        {
+            LeaveBlack(bgr, skewsAndFormid, out var res);
+            return res;
+        }
+
         internal void LeaveBlack(Mat bgr, Rect[] skewsAndFormid,
             out Mat res)
         {
@@ -407,7 +413,7 @@ namespace ImageAnalysis
             using (var mask = new Mat("building_mask.bmp", ImreadModes.Grayscale))
             using (var dst = new Mat(src.Size(), src.Type()))
             {
-                Cv2.Inpaint(src, mask, dst, 3.0, InpaintMethod.NS);
+                Cv2.Inpaint(src, mask, dst, 3.0, InpaintTypes.NS);
             }
         }
 

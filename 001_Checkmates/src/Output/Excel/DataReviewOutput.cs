@@ -97,7 +97,7 @@ namespace Checkmates.Output.Excel
 				if (xlRangePaste != null)
 				{
 					// Releases the COM range so Excel is not held open by a leftover reference.
-					Marshal.ReleaseComObject(xlRangePaste);
+					ReleaseComObject(xlRangePaste);
 				}
 			}
 

@@ -48,7 +48,7 @@ namespace Checkmates.Output.Excel
                     // switch does not leave a COM reference behind.
                     if (_xlSheet != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlSheet);
+                        ReleaseComObject(_xlSheet);
                         _xlSheet = null;
                     }
 
@@ -69,7 +69,7 @@ namespace Checkmates.Output.Excel
                     // at 1.
                     if (_xlRange != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlRange);
+                        ReleaseComObject(_xlRange);
                         _xlRange = null;
                     }
                     _xlRange = _xlSheet.Cells;
@@ -100,7 +100,7 @@ namespace Checkmates.Output.Excel
                 // workbook is opened again.
                 if (_xlApp == null)
                 {
-                    _xlApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
+                    _xlApp = new Microsoft.Office.Interop.Excel.Application();
 
                     // 画面を最小化で追加
                     _xlApp.WindowState = Microsoft.Office.Interop.Excel.XlWindowState.xlMinimized;
@@ -137,7 +137,7 @@ namespace Checkmates.Output.Excel
                 {
                     try
                     {
-                        _xlApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
+                        _xlApp = new Microsoft.Office.Interop.Excel.Application();
 
                         // 画面を最小化で追加
                         _xlApp.WindowState = Microsoft.Office.Interop.Excel.XlWindowState.xlMinimized;
@@ -223,25 +223,33 @@ namespace Checkmates.Output.Excel
         }
 
         /// <summary>
+        /// Releases a COM object; anything else (null, objects that are not COM) is left as it is.
+        /// </summary>
+        public static int ReleaseComObject(object o)
+        {
+            return o != null && System.Runtime.InteropServices.Marshal.IsComObject(o) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(o) : 0;
+        }
+
+        /// <summary>
         /// エクセルの解放
         /// </summary>
         protected void ExcelClose()
         {
             if (_xlRange != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlRange);
+                ReleaseComObject(_xlRange);
                 _xlRange = null;
             }
 
             if (_xlSheet != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlSheet);
+                ReleaseComObject(_xlSheet);
                 _xlSheet = null;
             }
 
             if (_xlSheets != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlSheets);
+                ReleaseComObject(_xlSheets);
                 _xlSheets = null;
             }
 
@@ -254,7 +262,7 @@ namespace Checkmates.Output.Excel
 
             if (_xlBooks != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlBooks);
+                ReleaseComObject(_xlBooks);
                 _xlBooks = null;
             }
 
@@ -263,7 +271,7 @@ namespace Checkmates.Output.Excel
                 _xlApp.Quit();
                 // Release repeats until the reference count reaches zero, so no runtime wrapper
                 // keeps Excel alive after Quit.
-                while (System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlApp) > 0) { }
+                while (ReleaseComObject(_xlApp) > 0) { }
                 _xlApp = null;
             }
 

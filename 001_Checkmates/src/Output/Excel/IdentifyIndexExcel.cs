@@ -110,7 +110,7 @@ namespace Checkmates.Output.Excel
                         // The last Range taken from _xlSheet.Range is released here. Ranges
                         // replaced earlier, and the Borders objects, are left for GC.Collect in
                         // ExcelClose.
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(_range);
+                        ReleaseComObject(_range);
                     }
                 }
             }

@@ -158,7 +158,7 @@ namespace Checkmates.Output.Excel
 			{
 				// This runs on success and on failure, so the last range reference is released in
 				// both cases.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+				ReleaseComObject(range);
 			}
 
 			CreateSougouSeisekiHyou(overallResult.Personals.Count());
@@ -223,10 +223,10 @@ namespace Checkmates.Output.Excel
 			chart2.PlotArea.Top = -chartObj2.Height;
 			chart2.PlotArea.Height = chartObj2.Height;
 
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(series);
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(chart2);
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(chartObj);
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(chartObj2);
+			ReleaseComObject(series);
+			ReleaseComObject(chart2);
+			ReleaseComObject(chartObj);
+			ReleaseComObject(chartObj2);
 
 		}
 

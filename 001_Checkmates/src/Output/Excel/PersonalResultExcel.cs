@@ -82,7 +82,7 @@ namespace Checkmates.Output.Excel
             finally
             {
                 // Runs even when the range lookup threw, so rangeValue may still be null here.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(rangeValue);
+                ReleaseComObject(rangeValue);
             }
 
 

@@ -153,7 +153,7 @@ namespace Checkmates.Output.Excel
             }
             finally
             {
-                Marshal.ReleaseComObject(range);
+                ReleaseComObject(range);
             }
 
             // Leaves C1 selected in the saved workbook.

@@ -90,7 +90,7 @@ namespace Checkmates.Output.Excel
                     {
                         // The range is released even when the write fails, so the COM reference
                         // does not keep Excel alive.
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                        ReleaseComObject(range);
                     }
                 }
                 else

@@ -24,8 +24,8 @@ namespace Checkmates.Reader.Excel
             if (!Directory.Exists(path))
                 return idNameMap;
 
-            // Because the pattern has a three-letter extension, it also matches ".xlsx" files.
-            var fileName = Directory.GetFiles(path, "*.xls");
+            // Matches ".xls" and ".xlsx" alike, on every file system.
+            var fileName = Directory.GetFiles(path, "*.xls*");
             foreach(var item in fileName)
             {
                 // Skips the "~$" lock files that Excel leaves beside open workbooks.

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Checkmates.Misc;
+using Checkmates.Reader;
+using Checkmates.Reader.File;
+using GeneralClass;
+
+namespace Checkmates
+{
+    /// <summary>
+    /// イメージ処理画面（読み取ったランク(.txt)を閾値でマーク(.mak)にする）
+    /// </summary>
+    public partial class ImageProcess : Form
+    {
+        public MainMenu mMenu;
+
+        public ImageProcess()
+        {
+            InitializeComponent();
+            Tag = "イメージ処理";
+        }
+
+        private static string WorkOmrPath
+        {
+            get { return Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkOMR"); }
+        }
+
+        private void ImageProcess_Load(object sender, EventArgs e)
+        {
+            // 試験\クラス\科目 の3階層を表示
+            treeViewEx1.SetMonitorPath(WorkOmrPath, 2);
+        }
+
+        /// <summary>
+        /// 結果一覧の表示・非表示（一括処理では非表示）
+        /// </summary>
+        public void DisplayDataGridView(bool flag)
+        {
+            dataGridView1.Visible = flag;
+        }
+
+        /// <summary>
+        /// 「処理開始」：選択した科目を処理する
+        /// </summary>
+        private void btnProcess_Click(object sender, EventArgs e)
+        {
+            var node = treeViewEx1.SelectedNode;
+            if (node == null || node.Level != 2)
+            {
+                MessageBox.Show("処理する科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            if (!RunJob(Path.Combine(WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
+            {
+                MessageBox.Show(node.Text + "の処理ができませんでした。\nRead.omrと帳票定義を確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// 業務フォルダの各画像の.txt（セルのランク）から.mak（マーク0/1）を作る
+        /// </summary>
+        /// <param name="jobFolder">業務フォルダ（Read.omrのあるフォルダ）</param>
+        /// <returns>成功：true</returns>
+        internal bool RunJob(string jobFolder)
+        {
+            dataGridView1.Rows.Clear();
+
+            var omrFile = Path.Combine(jobFolder, "Read.omr");
+            if (!File.Exists(omrFile)) return false;
+            var omr = OmrFile.GetOmr(omrFile);
+            if (omr == null) return false;
+            // 項目（BLOCKn=.txtの行番号）
+            var ini = new OmrConfigIniFile().GetOmrConfigIni(Path.Combine(Common.RootPath, "OMR_" + omr.SheetName + ".ini"));
+            if (ini == null) return false;
+
+            try
+            {
+                foreach (var jpg in Directory.GetFiles(jobFolder, "*.jpg").OrderBy(o => o))
+                {
+                    var ranks = FileReader.Read(Path.ChangeExtension(jpg, "txt"));
+                    if (ranks == null)
+                    {
+                        dataGridView1.Rows.Add(Path.GetFileName(jpg), "未読取", "");
+                        continue;
+                    }
+
+                    var mak = new StringBuilder();
+                    var marks = new List<string>();
+                    var modify = new ModifyOmr(Common.閾値, Common.差分閾値);
+                    foreach (var block in ini.Blocks)
+                    {
+                        modify.Clear();
+                        foreach (var i in block) modify.Add(ranks[i]);
+                        var result = modify.Calculate();
+                        mak.Append(result);
+                        marks.Add(string.Concat(result.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+                            .Select(s => s.Substring(s.Length - 1))));
+                    }
+                    if (!FileReader.Write(Path.ChangeExtension(jpg, "mak"), mak.ToString())) return false;
+                    dataGridView1.Rows.Add(Path.GetFileName(jpg), "済", string.Join(" ", marks));
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceTextWriter.TraceWithExStack(ex, "ImageProcess.RunJob " + jobFolder);
+                return false;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Checkmates;
+using Xunit;
+
+namespace Checkmates.Tests
+{
+    public class FormDefinitionTests : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        private static readonly Encoding Sjis = Encoding.GetEncoding(932);
+        private readonly string root;
+        private readonly List<string> messages = new List<string>();
+        private readonly Timer pump = new Timer { Interval = 100 };
+        private Action<Form> onDialog;
+
+        public FormDefinitionTests()
+        {
+            root = Path.Combine(Path.GetTempPath(), "fdt_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            Common.RootPath = root;
+            Common.xDPI = 300;      // MainMenu_Load: system.ini X_RESOLUTION=300
+            // Closes every modal window (MessageBox, dialogs) so nothing can hang; dialogs get
+            // onDialog first, MessageBox texts are recorded.
+            pump.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    var text = f.GetType().GetField("msgbox_text", Any);
+                    if (text != null) messages.Add((string)text.GetValue(f));
+                    else onDialog?.Invoke(f);
+                    if (f.Visible) f.Close();
+                }
+            };
+            pump.Start();
+        }
+
+        public void Dispose()
+        {
+            pump.Dispose();
+            Directory.Delete(root, true);
+        }
+
+        private static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
+
+        private static void Call(object o, string name, params object[] args) =>
+            o.GetType().GetMethod(name, Any).Invoke(o, args);
+
+        private static MouseEventArgs Mouse(MouseButtons b, int x, int y) => new MouseEventArgs(b, 1, x, y, 0);
+
+        private static 帳票定義処理 Open()
+        {
+            var f = new 帳票定義処理();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        private static List<Rectangle> Rects(帳票定義処理 f, int mode) =>
+            Get<RecObjIterator>(f, "recIter").Recs.Where(r => r.WakuMode == mode).Select(r => r.Rec).ToList();
+
+        // フィールド行 row の「設定」ボタン → 帳票定義詳細 で出力方式を選んで OK
+        private void DefineField(帳票定義処理 f, int row)
+        {
+            onDialog = d =>
+            {
+                Get<ComboBox>(d, "comboBoxOMR方式").SelectedIndex = 0;
+                Get<CheckBox[]>(d, "checkBoxFlags")[0].Checked = true;
+                Get<ComboBox>(d, "comboBoxOCR方式").SelectedIndex = 0;
+                Call(d, "button9_Click", null, EventArgs.Empty);
+            };
+            Call(f, "dataGridView1_CellClick", null, new DataGridViewCellEventArgs(1, row));
+            onDialog = null;
+        }
+
+        [Fact]
+        public void DefineSheet_SavesAllFiles_AndReopeningLoadsSameFrames()
+        {
+            File.WriteAllText(Path.Combine(root, "OMR.ini"), "");     // MainMenu creates it empty
+            var jpg = Path.Combine(root, "sheet.jpg");
+            using (var bmp = new Bitmap(1400, 1800))
+            {
+                using (var g = Graphics.FromImage(bmp)) g.Clear(Color.White);
+                bmp.Save(jpg, ImageFormat.Jpeg);
+            }
+
+            var f = Open();
+            List<Rectangle> parents, cells, ocrs;
+            try
+            {
+                Get<TextBox>(f, "textBox帳票").Text = "テスト帳票";
+                Call(f, "button4_Click", null, EventArgs.Empty);
+                Get<CheckBox>(f, "checkBoxEDIT").Checked = true;
+                Get<ComboBox>(f, "comboBox1").SelectedItem = "100";
+                Get<Label>(f, "labelJpgFileName").Text = jpg;
+                f.DispZoomFile(jpg);
+                var pic = Get<PictureBox>(f, "pictureBox1");
+                pic.Refresh();      // Paint draws the grid lines the cells snap to
+
+                var fields = Get<DataGridView>(f, "dataGridViewフィールド");
+                fields.Rows.Add("氏名");
+                DefineField(f, 0);
+                fields.Rows.Add("受験番号");
+                DefineField(f, 1);
+                Assert.StartsWith("1桁数字0-9:ノーマーク:", fields[2, 1].Value.ToString());
+
+                // OMR frame: right-click position, then 読み取り範囲枠の追加 (field 受験番号 is current)
+                Call(f, "pictureBox1_MouseDown", pic, Mouse(MouseButtons.Right, 400, 400));
+                Call(f, "読み取り範囲枠の追加AToolStripMenuItem_Click", null, EventArgs.Empty);
+                var p = Rects(f, 1).Single();
+                int before = Rects(f, 20).Count;
+                Assert.True(before > 0);
+
+                // drag its bottom-right corner: the frame grows and its cells are regenerated
+                Call(f, "pictureBox1_MouseDown", pic, Mouse(MouseButtons.Left, p.Right - 2, p.Bottom - 2));
+                Call(f, "pictureBox1_MouseMove", pic, Mouse(MouseButtons.Left, p.Right + 150, p.Bottom + 120));
+                Call(f, "pictureBox1_MouseUp", pic, Mouse(MouseButtons.Left, p.Right + 150, p.Bottom + 120));
+                Assert.True(Rects(f, 20).Count > before);
+
+                // OCR frame
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                Call(f, "pictureBox1_MouseDown", pic, Mouse(MouseButtons.Right, 900, 300));
+                Call(f, "読み取り範囲枠の追加AToolStripMenuItem_Click", null, EventArgs.Empty);
+
+                for (int i = 1; i <= 4; i++)
+                {
+                    Get<TextBox>(f, "識別行" + i).Text = (i * 10).ToString();
+                    Get<TextBox>(f, "識別列" + i).Text = (i + 1).ToString();
+                }
+                Call(f, "button6_Click", null, EventArgs.Empty);
+                Assert.Contains("帳票データを保存しました。", messages);
+                parents = Rects(f, 1); cells = Rects(f, 20); ocrs = Rects(f, 5);
+            }
+            finally { f.Close(); }
+
+            Assert.Contains("DATA1=テスト帳票", File.ReadAllLines(Path.Combine(root, "OMR.ini"), Sjis));
+            var omr = File.ReadAllLines(Path.Combine(root, "OMR_テスト帳票.ini"), Sjis);
+            Assert.Contains("OMRCFG=テスト帳票.cfg", omr);
+            Assert.Contains("識別行4=40", omr);
+            Assert.Contains("TITLE1=受験番号,受験番号", omr);
+            Assert.Contains($"DISP1={parents[0].X},{parents[0].Y},{parents[0].Width},{parents[0].Height}", omr);
+            Assert.Equal(cells.Count, File.ReadAllLines(Path.Combine(root, "テスト帳票.cfg")).Length);
+            Assert.Equal("6H", File.ReadAllLines(Path.Combine(root, "テスト帳票.oya"))[0]);
+            Assert.Contains($"DISP1={ocrs[0].X},{ocrs[0].Y},{ocrs[0].Width},{ocrs[0].Height}",
+                File.ReadAllLines(Path.Combine(root, "OCR_テスト帳票.ini"), Sjis));
+            var field = Checkmates.Reader.File.FieldFile.GetField(Path.Combine(root, "FIELD_テスト帳票.ini"));
+            Assert.True(field.FieldMap["受験番号"].OmrNoMarkChcek);
+
+            var f2 = Open();
+            try
+            {
+                Get<PictureBox>(f2, "pictureBox1").Refresh();
+                Get<ComboBox>(f2, "comboBoxOMR").SelectedItem = "テスト帳票";
+                Assert.Equal(parents, Rects(f2, 1));
+                Assert.Equal(cells, Rects(f2, 20));
+                Assert.Equal(ocrs, Rects(f2, 5));
+                Assert.Equal("40", Get<TextBox>(f2, "識別行4").Text);
+
+                // タイトルのフィールド名称 cell offers the FIELD_ names (the '=' split slip threw here)
+                Get<CheckBox>(f2, "checkBoxEDIT").Checked = true;
+                onDialog = d => { ((FieldInput)d).comboBox1.SelectedItem = "氏名"; };
+                Call(f2, "dataGridViewTITLE_CellClick", null, new DataGridViewCellEventArgs(5, 0));
+                Assert.Equal("氏名", Get<DataGridView>(f2, "dataGridViewTITLE")[5, 0].Value);
+            }
+            finally { f2.Close(); }
+        }
+
+        [Fact]
+        public void NewestFrame_CanBeNamed()
+        {
+            var f = Open();
+            try
+            {
+                Get<TextBox>(f, "textBox帳票").Text = "S";
+                Call(f, "button4_Click", null, EventArgs.Empty);
+                Get<CheckBox>(f, "checkBoxEDIT").Checked = true;
+                Get<ComboBox>(f, "comboBox1").SelectedItem = "100";
+                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("氏名");
+                DefineField(f, 0);
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                var pic = Get<PictureBox>(f, "pictureBox1");
+                Call(f, "pictureBox1_MouseDown", pic, Mouse(MouseButtons.Right, 300, 300));
+                Call(f, "読み取り範囲枠の追加AToolStripMenuItem_Click", null, EventArgs.Empty);
+                Call(f, "pictureBox1_MouseMove", pic, Mouse(MouseButtons.None, 310, 310));   // hover selects it
+
+                // the OCR frame is the last record: the old RecCount guard refused to name it
+                onDialog = d => { ((名称入力)d).textBox2.Text = "氏名欄"; Call(d, "button9_Click", null, EventArgs.Empty); };
+                Call(f, "名称入力MToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal("氏名欄", Get<RecObjIterator>(f, "recIter").Recs.Single(r => r.WakuMode == 5).名称);
+                Assert.Equal("氏名欄", Get<DataGridView>(f, "dataGridViewTITLE")[3, 0].Value);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void DuplicateSheetName_AndFrameForUndefinedField_AreRefused()
+        {
+            File.WriteAllText(Path.Combine(root, "OMR.ini"), "[OMR]\r\nDATA1=既存\r\n", Sjis);
+            var f = Open();
+            try
+            {
+                Get<TextBox>(f, "textBox帳票").Text = "既存";
+                Call(f, "button4_Click", null, EventArgs.Empty);
+                Assert.Equal("", Get<Label>(f, "labelOMR").Text);
+
+                Get<CheckBox>(f, "checkBoxEDIT").Checked = true;
+                var fields = Get<DataGridView>(f, "dataGridViewフィールド");
+                fields.Rows.Add("氏名");
+                fields.CurrentCell = fields[0, 0];
+                Call(f, "pictureBox1_MouseDown", Get<PictureBox>(f, "pictureBox1"), Mouse(MouseButtons.Right, 300, 300));
+                Call(f, "読み取り範囲枠の追加AToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Empty(Get<RecObjIterator>(f, "recIter").Recs);
+            }
+            finally { f.Close(); }
+            Assert.Equal(new[] { "同じ帳票があります。", "「設定」ボタンでフィールドの詳細を入力して下さい。" }, messages);
+        }
+
+        [Fact]
+        public void Save_WithNoSheetChosen_WarnsAndWritesNothing()
+        {
+            var f = Open();
+            try
+            {
+                Get<CheckBox>(f, "checkBoxEDIT").Checked = true;
+                Call(f, "button6_Click", null, EventArgs.Empty);
+            }
+            finally { f.Close(); }
+            Assert.Equal(new[] { "帳票を選択して下さい。" }, messages);
+            Assert.Empty(Directory.GetFileSystemEntries(root));
+        }
+    }
+}
