@@ -37,9 +37,9 @@ namespace Checkmates.Tests
             // The program's own default system.ini ([科目] list, [Excel]).
             var menu = (MainMenu)FormatterServices.GetUninitializedObject(typeof(MainMenu));
             typeof(MainMenu).GetMethod("CreateDefaultSystemIni", Any).Invoke(menu, new object[] { Path.Combine(root, "system.ini") });
-            // Two sheets as the sheet-layout screen writes them: 番号 + 2 OMR items, 1 OCR item.
-            Write("OMR.ini", "[OMR]", "DATA1=SHEETA", "DATA2=SHEETB");
-            foreach (var s in new[] { "SHEETA", "SHEETB" })
+            // Three sheets as the sheet-layout screen writes them: 番号 + 2 OMR items, 1 OCR item.
+            Write("OMR.ini", "[OMR]", "DATA1=SHEETA", "DATA2=SHEETB", "DATA3=SHEETC");
+            foreach (var s in new[] { "SHEETA", "SHEETB", "SHEETC" })
             {
                 Write("OMR_" + s + ".ini", "[" + s + "]", "OMRCFG=" + s + ".cfg", "識別行1=10", "識別列1=20", "シート設定=片面", "シート面=表",
                     "MODE=BUBLE", "BLOCK1=1,2", "BLOCK2=3,4", "BLOCK3=5,6", "DISP1=0,0,9,9", "DISP2=0,9,9,9", "DISP3=0,18,9,9",
@@ -128,6 +128,7 @@ namespace Checkmates.Tests
         [Fact]
         public void Save_WritesOneLinePerItem_AndLoadsBack()
         {
+            Write("SHEETA_壊れ.ans", "問1=3,2");
             Click("button4");      // 新規: rows from OMR_SHEETA.ini / OCR_SHEETA.ini
             Assert.Equal(new[] { "番号", "問1", "問2", "記述1" }, Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
             Row(1, "3", "2", "単答・単正答");
@@ -146,6 +147,11 @@ namespace Checkmates.Tests
             combo.SelectedItem = "期末";
             Assert.Equal(saved, GridRows());
             Assert.Equal("7", Get<Label>(form, "labelFullMarks").Text);
+
+            // A line without all seven parts is refused.
+            combo.SelectedItem = "壊れ";
+            Assert.Empty(Grid.Rows);
+            Assert.Contains(messages, m => m.EndsWith("問1=3,2\nフォーマットが合っていません"));
         }
 
         [Fact]
@@ -180,7 +186,6 @@ namespace Checkmates.Tests
             Assert.False(File.Exists(Path.Combine(root, "SHEETA_規則.ans")));
 
             Row(3, "", "", "正答判別無視");
-            Row(1, "1", "*", "組順個・完答配点_開始");
             Grid.Rows[0].Cells["relatedQ"].Value = "";
             Row(2, "0", "2", "組順個・完答配点_終了");
             Save("規則");
@@ -208,10 +213,10 @@ namespace Checkmates.Tests
             Assert.Contains(messages, m => m.EndsWith("項目名が帳票定義と異なります"));
         }
 
-        [Fact]
-        public void ExcelImport_WritesAnsAndReadOmr()
+        // A workbook written through the Excel stand-in (ClosedXML only makes the empty file).
+        private string MakeBook(string name, params object[] header)
         {
-            var book = Path.Combine(root, "SHEETA_国語.xlsx");
+            var book = Path.Combine(root, name);
             using (var wb = new ClosedXML.Excel.XLWorkbook())
             {
                 wb.AddWorksheet("Sheet1");
@@ -219,16 +224,24 @@ namespace Checkmates.Tests
             }
             var xls = new Excel.Application();
             var b = xls.Workbooks.Open(book);
-            b.Sheets[1].Cells.Value = new object[,]
+            var cells = new object[,]
             {
                 { "大問番号", "解答欄", "正答", "配点", "前提設問No", "連番", "科目", "採点方式" },
                 { "", "番号", "*", "", "", "1", "", "対象外(番号)" },
                 { "1", "問1", "3", "2", "", "2", "107", "単答・単正答" },
                 { "2", "問2", "4", "3", "", "3", "107", "単答・単正答" },
             };
+            for (int c = 0; c < header.Length; c++) cells[0, c] = header[c];
+            b.Sheets[1].Cells.Value = cells;
             b.SaveAs(book);
             xls.Quit();
+            return book;
+        }
 
+        [Fact]
+        public void ExcelImport_WritesAnsAndReadOmr()
+        {
+            var book = MakeBook("SHEETA_国語.xlsx");
             onDialog = f =>
             {
                 if (PickFile(f, book)) return true;
@@ -251,6 +264,24 @@ namespace Checkmates.Tests
             var omr = File.ReadAllLines(Path.Combine(job, "Read.omr"), Encoding.UTF8).Single().Split(',');
             Assert.Equal(10, omr.Length);
             Assert.Equal(new[] { "SHEETA", "国語", "国語1", "SHEETA.cfg", "山田", DateTime.Now.ToLongDateString(), "0", "SHEETA_国語.ans", "", "107" }, omr);
+        }
+
+        [Fact]
+        public void ExcelImport_BadWorkbooks_AreListedAndNothingWritten()
+        {
+            var unnamed = MakeBook("国語.xlsx");
+            var noSystem = MakeBook("SHEETB_数学.xlsx", "大問", "解答", "正解", "得点", "前提設問No.", "連番", "科目", "採点");
+            foreach (var book in new[] { unnamed, noSystem })
+            {
+                onDialog = f => PickFile(f, book);
+                Click("button_ExcelImport");
+            }
+
+            Assert.Contains("0個のファイルを取込みました。\r\n\r\n以下のファイルはエラーのため取込めませんでした。\r\n\r\n"
+                + "国語.xlsx Excelブックのファイル名に帳票名が含まれていません。\r\n", messages);
+            Assert.Contains(messages, m => m.Contains("SHEETB_数学.xlsx ファイルのフォーマットに誤りがあります。"));
+            Assert.Empty(Directory.GetFiles(root, "*.ans"));
+            Assert.False(Directory.Exists(Path.Combine(root, Common.FourDigitYear)));
         }
     }
 }

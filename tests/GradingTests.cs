@@ -51,8 +51,36 @@ namespace Checkmates.Tests
             File.WriteAllLines(Path.Combine(job, name + ".dat"), lines, Sjis);
         }
 
+        // 雛形は実行ファイルの場所（テストではランナーのフォルダ）から開かれるため、ビルド出力の雛形を相対パスで指す
+        private static void UseBuiltTemplates()
+        {
+            var rel = new Uri(Application.StartupPath + "/").MakeRelativeUri(new Uri(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/")).ToString();
+            rel = Uri.UnescapeDataString(rel);
+            Common.総合成績表 = rel + "総合成績表.xlsx";
+            Common.個人結果表 = rel + "個人結果表.xlsx";
+            Common.識別指数表 = rel + "識別指数表.xlsx";
+            Common.設問別選択率表 = rel + "設問別選択率表.xlsx";
+            Common.得点分布表 = rel + "得点分布表.xlsx";
+        }
+
         private static T Field<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        // 表示されたメッセージボックスを記録して閉じる（テストが止まらないように）
+        private static Timer CloseDialogs(System.Collections.Generic.List<string> messages)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.Cast<Form>().Where(w => w.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
 
         private static string NewRoot()
         {
@@ -67,6 +95,7 @@ namespace Checkmates.Tests
             var root = NewRoot();
             var job = MakeJob(root);
             Common.帳票保存先フォルダ = Path.Combine(root, "out");
+            UseBuiltTemplates();
             // 手計算：問1 2, 問2 3, 問3 2, 問4 5, 問5-6 4, 問7-8 1+1, 問9 6, 問10 4 = 28
             WriteDat(job, "a", "1", "青木", "1", "3", "1", "4", "1:3", "1", "2", "1", "2", "1:2:3", "", "5");
             // 問2 1(2番目の正答), 問3 2(前提の2番目), 問7-8 順不同で2, 問9 3, 問10 4 = 12
@@ -75,10 +104,13 @@ namespace Checkmates.Tests
             WriteDat(job, "c", "3", "上田", "3", "3", "1:2", "4", "1:2:3", "1", "3", "1", "1", "", "", "");
 
             var frm = new GradingSummaryOutput();
+            var messages = new System.Collections.Generic.List<string>();
+            var timer = CloseDialogs(messages);
             try
             {
                 frm.DisplayDataGridView(false);
                 Assert.True(frm.RunJob(job));
+                Assert.Empty(messages);
 
                 var table = Field<System.Data.DataTable>(frm, "_table");
                 Assert.Equal(new[] { 28, 12, 7 }, table.Rows.Cast<System.Data.DataRow>().Select(r => (int)r["点数"]).ToArray());
@@ -108,11 +140,52 @@ namespace Checkmates.Tests
                 Assert.StartsWith("S1,007,期末国語,1,青木,国語,3,1,4,1:3,1,2,1,2,1:2:3,,5,", csv[1]);
                 Assert.EndsWith(",2,3,2,5,0,4,1,1,6,4,0,28", csv[1]);
 
-                foreach (var book in new[] { "総合成績表", "識別指数表", "設問別選択率表", "得点分布表", "1", "2", "3" })
+                foreach (var book in new[] { "識別指数表", "設問別選択率表", "1", "2" })
                     Assert.True(File.Exists(Path.Combine(folder, book + ".xlsx")), book);
+                using (var wb = new ClosedXML.Excel.XLWorkbook(Path.Combine(folder, "総合成績表.xlsx")))
+                {
+                    var ws = wb.Worksheet(1);
+                    Assert.Equal(47 / 3.0, ws.Cell("E2").GetDouble(), 6);
+                    Assert.Equal(new[] { 7.0, 3.0 }, new[] { ws.Cell("M11").GetDouble(), ws.Cell("O11").GetDouble() });
+                }
+                using (var wb = new ClosedXML.Excel.XLWorkbook(Path.Combine(folder, "得点分布表.xlsx")))
+                    Assert.Equal(3.0, wb.Worksheet(1).Cell("B5").GetDouble());
+                using (var wb = new ClosedXML.Excel.XLWorkbook(Path.Combine(folder, "3.xlsx")))
+                    Assert.Equal(new[] { 7.0, 3.0 }, new[] { wb.Worksheet(1).Cell("B12").GetDouble(), wb.Worksheet(1).Cell("C12").GetDouble() });
             }
             finally
             {
+                timer.Stop();
+                frm.Close();
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void RunJob_FailsWithoutAnsReadOmrOrSheets_AndWritesNothing()
+        {
+            var root = NewRoot();
+            var job = MakeJob(root);
+            Common.帳票保存先フォルダ = Path.Combine(root, "out");
+            var frm = new GradingSummaryOutput();
+            var messages = new System.Collections.Generic.List<string>();
+            var timer = CloseDialogs(messages);
+            try
+            {
+                // 精査済みの用紙が無い
+                Assert.False(frm.RunJob(job));
+                WriteDat(job, "a", "1", "青木", "1", "3");
+                File.Delete(Path.Combine(root, "S1_a.ans"));
+                Assert.False(frm.RunJob(job));
+                File.Delete(Path.Combine(job, "Read.omr"));
+                Assert.False(frm.RunJob(job));
+                Assert.False(File.Exists(Path.Combine(job, "Result", "a.uans")));
+                Assert.False(Directory.Exists(Common.帳票保存先フォルダ));
+                Assert.Empty(messages);
+            }
+            finally
+            {
+                timer.Stop();
                 frm.Close();
                 Directory.Delete(root, true);
             }
@@ -133,16 +206,7 @@ namespace Checkmates.Tests
                 var tree = Field<TreeView>(frm, "treeViewJob");
                 tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "期末").Nodes[0].Nodes[0].Checked = true;
                 var messages = new System.Collections.Generic.List<string>();
-                var timer = new Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var f in Application.OpenForms.Cast<Form>().Where(w => w.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                        f.Close();
-                    }
-                };
-                timer.Start();
+                var timer = CloseDialogs(messages);
                 Field<Button>(frm, "btnScoring").PerformClick();
                 var table = Field<System.Data.DataTable>(frm, "_table");
                 // 問1 2, 問10 無条件配点 4

@@ -36,10 +36,12 @@ namespace Checkmates.Tests
             var sk = new SkewMarks(DocSize.W850H1200, Spacings.InLine6H6V);
             CellsRankHolder.InitializeBrightnessRankWithAverageValue(Path.Combine(root, "calibration.inf"), sk.StartX, sk.EndX, true);
             menu = new MainMenu();
+            menu.Show();
         }
 
         public void Dispose()
         {
+            foreach (var f in menu.MdiChildren) f.Close();   // else closing asks 終了しますか
             menu.Dispose();
             Directory.Delete(root, true);
         }
@@ -88,13 +90,14 @@ namespace Checkmates.Tests
         public void CallJpgImport_ReadsGoodSheet_ReportsBadOne_AndRaisesBothEvents()
         {
             File.WriteAllText(Path.Combine(job, "Read.omr"), "S1,国語,期末,S1.cfg,担当,2024年1月1日,片面,S1_a.ans,,01", new UTF8Encoding(true));
+            var frm = menu.GetImageRead();
+            Assert.True(frm.IsHandleCreated);
             Sheet(Path.Combine(job, "good.jpg"), true, (10, 5), (20, 11));
             Sheet(Path.Combine(job, "bad.jpg"), false, (10, 5));
             var analyzed = new List<long>();
             var locked = new List<bool>();
             UiOneShot one = null;
 
-            var frm = menu.GetImageRead();
             frm.EvOneAnalizeDone += (s, e) => { analyzed.Add(e.Value); locked.Add(Get<ToolStripButton>(menu, "toolStripButton1").Enabled); };
             frm.EvOneReadDone += (s, e) => one = e.Value;
             frm.CallJpgImport(@"exam1\class1\kokugo");
@@ -118,9 +121,9 @@ namespace Checkmates.Tests
         [Fact]
         public void CallJpgImport_RefusesJobWithoutReadOmr()
         {
+            var frm = menu.GetImageRead();
             Sheet(Path.Combine(job, "good.jpg"), true, (10, 5));
             var events = 0;
-            var frm = menu.GetImageRead();
             frm.EvOneAnalizeDone += (s, e) => events++;
             frm.EvOneReadDone += (s, e) => events++;
 

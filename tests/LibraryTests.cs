@@ -15,6 +15,17 @@ namespace Checkmates.Tests
 {
     public class LibraryTests
     {
+        // Under Mono the program's screens come first (libgdiplus, and the X11 driver with its GTK 2) and
+        // MainMenu then loads OpenCV with its own libjpeg preferred (ImageRead.PreloadOpenCv); in any
+        // other order jpg reading or the GTK versions clash.
+        internal static void LoadNativeLibrariesAsTheProgramDoes()
+        {
+            using (var form = new System.Windows.Forms.Form()) form.CreateControl();
+            ImageRead.PreloadOpenCv();
+        }
+
+        public LibraryTests() => LoadNativeLibrariesAsTheProgramDoes();
+
         [Fact]
         public void TraceTextWriter_WritesTimeStampedAndExceptionRecordsToLog()
         {

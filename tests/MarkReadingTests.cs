@@ -19,6 +19,7 @@ namespace Checkmates.Tests
 
         public MarkReadingTests()
         {
+            LibraryTests.LoadNativeLibrariesAsTheProgramDoes();
             Directory.CreateDirectory(dir);
             CellsRankHolder.MarkRatio = 5; CellsRankHolder.MarkRank = 1; CellsRankHolder.MarkRankHigher = 4;
             // no calibration.inf: the built-in levels are used
@@ -53,6 +54,15 @@ namespace Checkmates.Tests
             return img;
         }
 
+        // Saves the sheet as if scanned slightly turned.
+        static void Scan(Mat sheet, string path, double angle = 0.4)
+        {
+            using (sheet)
+            using (var turn = Cv2.GetRotationMatrix2D(new Point2f(sheet.Width / 2f, sheet.Height / 2f), angle, 1.0))
+            using (var scanned = sheet.WarpAffine(turn, sheet.Size(), InterpolationFlags.Linear, BorderTypes.Constant, Scalar.White))
+                scanned.ImWrite(path);
+        }
+
         // Runs one Analyze over the folder and returns the EventDone values up to the final -1.
         static int[] Analyze(ImageAnalysis.ImageAnalysis ia, string folder)
         {
@@ -72,9 +82,12 @@ namespace Checkmates.Tests
         public void Analyze6_WritesHighRanksExactlyAtFilledCells()
         {
             var jpg = Path.Combine(dir, "sheet.jpg");
-            Sheet(true, (10, 5, 40), (20, 12, 40), (40, 30, 40)).ImWrite(jpg);
+            Scan(Sheet(true, (10, 5, 40), (20, 12, 40), (40, 30, 40)), jpg, 1.5);
             File.WriteAllLines(cfg, new[] { "10,5,41,15,A,1", "10,6,41,15,A,1", "20,12,41,15,A,2", "20,11,41,15,A,2", "40,30,41,15,A,3", "41,30,41,15,A,3" });
 
+            Func<byte> upperRightMark = () => { using (var m = Cv2.ImRead(jpg, ImreadModes.Grayscale)) return m.Get<byte>((int)sk.FourCorners[3].Y, (int)sk.FourCorners[3].X); };
+            Assert.InRange(upperRightMark(), 200, 255);   // turned off its place
+            Assert.Equal(20, SkewMarks.RankF_Brightness);   // built-in levels, as no calibration.inf was found
             Assert.Equal(new[] { 0, -1 }, Analyze(new ImageAnalysis6(), dir));
 
             var lines = File.ReadAllLines(Path.Combine(dir, "sheet.txt"), Encoding.GetEncoding(932));
@@ -82,8 +95,7 @@ namespace Checkmates.Tests
             var ranks = lines.Select(l => int.Parse(l.Split(':')[1])).ToArray();
             Assert.All(new[] { ranks[0], ranks[2], ranks[4] }, r => Assert.InRange(r, 12, 15));
             Assert.All(new[] { ranks[1], ranks[3], ranks[5] }, r => Assert.Equal(0, r));
-            using (var deskewed = Cv2.ImRead(jpg))
-                Assert.Equal(new OpenCvSharp.Size(sk.FormPixX, sk.FormPixY), deskewed.Size());
+            Assert.InRange(upperRightMark(), 0, 100);      // deskewed in place: back where it belongs
         }
 
         [Fact]
@@ -109,10 +121,7 @@ namespace Checkmates.Tests
             // as the menu キャリブレーションシート読み込み does: deskew in place, Calibration.exe, reload
             var steps = Enumerable.Range(2, 46).SelectMany(col => Enumerable.Range(1, 15).Select(k => (2 + k, col, 230 - 14 * k))).ToArray();
             var sheet = Path.Combine(dir, "cali.jpg");
-            using (var img = Sheet(true, steps))
-            using (var turn = Cv2.GetRotationMatrix2D(new Point2f(img.Width / 2f, img.Height / 2f), 0.4, 1.0))
-            using (var scanned = img.WarpAffine(turn, img.Size(), InterpolationFlags.Linear, BorderTypes.Constant, Scalar.White))
-                scanned.ImWrite(sheet);   // scanned slightly turned
+            Scan(Sheet(true, steps), sheet);
             var exeDir = Path.GetDirectoryName(typeof(MarkReadingTests).Assembly.Location);
             var inf = Path.Combine(exeDir, "calibration.inf");
             var shipped = File.ReadAllBytes(inf);

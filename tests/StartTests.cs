@@ -47,17 +47,21 @@ namespace Checkmates.Tests
             menu?.Dispose();
             Common.RootPath = startRoot;
             menu = new MainMenu();
-            menu.Show();
-            Application.DoEvents();
+            BoxesAnswered(() => { menu.Show(); Application.DoEvents(); });
             Console.SetOut(consoleOut);
             return menu;
         }
 
-        // Clicks a root-folder menu item, the folder dialog answering with folder and every
-        // message box with OK.
+        // Clicks a root-folder menu item, the folder dialog answering with folder.
         private void Click(string item, string folder)
         {
             FolderSelectDialog.Answer = p => folder;
+            BoxesAnswered(() => Get<ToolStripMenuItem>(menu, item).PerformClick());
+        }
+
+        // Runs act with every message box it shows answered OK, so that nothing blocks.
+        private static void BoxesAnswered(Action act)
+        {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -67,7 +71,7 @@ namespace Checkmates.Tests
             timer.Start();
             try
             {
-                Get<ToolStripMenuItem>(menu, item).PerformClick();
+                act();
             }
             finally
             {
@@ -81,13 +85,14 @@ namespace Checkmates.Tests
         [Fact]
         public void Program_WritesConfigDefaults_OpensMainMenu_SecondStartRefused()
         {
-            // A copy of the program folder (links to its files), so the .config starts without settings.
+            // A copy of the program folder (links to its files), with the .config as built (no settings).
             var bin = Path.GetDirectoryName(typeof(MainMenu).Assembly.Location);
             var app = Path.Combine(tmp, "app");
             Directory.CreateDirectory(app);
             foreach (var f in Directory.GetFiles(bin).Where(f => !f.EndsWith(".config") && !f.EndsWith(".exe")))
                 Run("ln", $"-s \"{f}\" \"{Path.Combine(app, Path.GetFileName(f))}\"").WaitForExit();
             File.Copy(Path.Combine(bin, "Checkmates.exe"), Path.Combine(app, "Checkmates.exe"));
+            File.Copy(Path.Combine(bin, "Checkmates.exe.config"), Path.Combine(app, "Checkmates.exe.config"));
             var sysRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Checkmates");
             var hadSysRoot = Directory.Exists(sysRoot);
 
@@ -100,6 +105,7 @@ namespace Checkmates.Tests
                 Assert.False(first.HasExited);
 
                 var config = File.ReadAllText(Path.Combine(app, "Checkmates.exe.config"));
+                Assert.Contains("System.Resources.Extensions", config);
                 Assert.Contains("<add key=\"SpecifiesTheImageAnalysisVersion\" value=\"6\" />", config);
                 Assert.Contains("<add key=\"ExcuteOneShot\" value=\"true\" />", config);
                 Assert.Contains("<add key=\"AllowableWidthTM(Minimum:0.5)\" value=\"0.5\" />", config);
@@ -111,7 +117,7 @@ namespace Checkmates.Tests
                 second = Run("mono", "--trace=M:System.Windows.Forms.MessageBox:Show Checkmates.exe", app);
                 second.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
                 second.BeginOutputReadLine();
-                Assert.True(Wait(() => { lock (output) return output.ToString().Contains("多重起動はできません"); }, 30), "no duplicate-start message");
+                Assert.True(Wait(() => { lock (output) return output.ToString().Contains("多重起動はできません"); }, 30), "no duplicate-start message" + (first.HasExited ? "; the first start has ended" : ""));
                 Assert.False(second.HasExited);
             }
             finally
@@ -226,9 +232,14 @@ namespace Checkmates.Tests
             Assert.Equal(n, Common.RootPath);
             Assert.Equal("x", File.ReadAllText(Path.Combine(n, "2026", "WorkOMR", "exam", "class", "subject", "Read.omr")));
             Assert.True(File.Exists(Path.Combine(n, "system.ini")));
+            Assert.True(Common.WriteIni("SHIKII", "8"));
 
+            // After a restart the settings too come from the new root.
             Start(root);
             Assert.Equal(n, Common.RootPath);
+            Assert.Equal(8, Common.閾値);
+            Assert.Equal("3", Ini(root, "SHIKII"));
+            Common.閾値 = 3;
         }
 
         [Fact]

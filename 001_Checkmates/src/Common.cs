@@ -617,24 +617,26 @@ namespace Checkmates
             {
                 // A failure to create the folder is ignored here. It surfaces through the write
                 // below, which then shows the dialog.
-                System.IO.Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\log");
+                System.IO.Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + @"\Log");
             }
             catch
             {
             }
             try
             {
-                // One file per day is appended in Shift_JIS. The folder names "log" and "Log" are
-                // the same folder on Windows, whose paths are case-insensitive.
+                // One file per day is appended in Shift_JIS, in the folder created above (same case,
+                // for file systems that tell "log" from "Log").
                 System.IO.StreamWriter os = new System.IO.StreamWriter(System.Windows.Forms.Application.StartupPath + @"\Log\log_" + DateTime.Now.ToString("yyyyMMdd") + ".log", true, System.Text.Encoding.GetEncoding("Shift_JIS"));
 
                 // The console output is redirected to this file so that Console.WriteLine writes
-                // the log line.
+                // the log line, and given back afterwards, since the file is closed.
+                var stdout = Console.Out;
                 Console.SetOut(os);
 
                 Console.WriteLine("[" + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "] message: " + msg);
 
                 os.Dispose();
+                Console.SetOut(stdout);
             }
             catch
             {

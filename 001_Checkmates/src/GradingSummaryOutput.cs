@@ -113,7 +113,7 @@ namespace Checkmates
         internal bool RunJob(string jobFolder)
         {
             _table.Rows.Clear();
-            return ScoreJob(jobFolder) && OutputReports();
+            return ScoreJob(jobFolder) && _table.Rows.Count > 0 && OutputReports();
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Checkmates.Reader.File;
@@ -30,6 +31,21 @@ namespace Checkmates
 
         // 解析中のファイル一覧（EventDoneの番号から名前を引く）
         private string[] mFiles = new string[0];
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string fileName, int flags);
+
+        /// <summary>
+        /// Mono(Linux)では、画面(libgdiplus)が先に読み込んだlibjpegの関数がOpenCVの同名関数より優先され、
+        /// jpgの読み書きで落ちる。画面の初期化後、OpenCVを使う前に、OpenCVを自分の関数優先(RTLD_NOW|RTLD_DEEPBIND)で読み込んでおく
+        /// （MainMenuのコンストラクタから呼ぶ）
+        /// </summary>
+        internal static void PreloadOpenCv()
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix) return;
+            var lib = Path.Combine(Path.GetDirectoryName(typeof(OpenCvSharp.Mat).Assembly.Location), "libOpenCvSharpExtern.so");
+            if (File.Exists(lib)) dlopen(lib, 0x2 | 0x8);
+        }
 
         public ImageRead()
         {

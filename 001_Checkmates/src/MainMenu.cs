@@ -31,6 +31,7 @@ namespace Checkmates
             // called.
             ComFunc = new FormCommonFunctions(this);
             InitializeComponent();
+            ImageRead.PreloadOpenCv();
 
             // Other code reaches this window through Common.MainWindow, so exactly one MainMenu
             // should be constructed.
@@ -349,16 +350,16 @@ namespace Checkmates
 
         #region MainMenu_Load
         /// <summary>
-        /// Reads system.ini from the folder Common.RootPath points to before this method runs. A
-        /// ROOTPATH entry changes the root only for the folders created further down and for later
-        /// use. It does not change where this file was read from.
-        /// </summary>
-        /// <summary>
         /// system.ini read at start. Its ROOTPATH names the root the next start uses, so a change
         /// of root is saved there, whichever root is in use.
         /// </summary>
         private string startIni;
 
+        /// <summary>
+        /// Reads system.ini from the folder Common.RootPath points to before this method runs. A
+        /// ROOTPATH entry there changes the root; the other settings are then read from the
+        /// system.ini of the new root, if it has one.
+        /// </summary>
         private void MainMenu_Load(object sender, EventArgs e)
         {
             string line;
@@ -380,6 +381,9 @@ namespace Checkmates
                 line = ini.Where((string w) => w.StartsWith("ROOTPATH=")).FirstOrDefault();
                 if (!string.IsNullOrEmpty(line))
                     Common.RootPath = line.Replace("ROOTPATH=", "");
+                // The other settings come from the system.ini of that root (where WriteIni saves
+                // them), when it has one.
+                ini = FileReader.Read(Path.Combine(Common.RootPath, "system.ini")) ?? ini;
 
                 line = ini.Where((string w) => w.StartsWith("個人結果表=")).FirstOrDefault();
                 if (!string.IsNullOrEmpty(line))
@@ -854,6 +858,8 @@ namespace Checkmates
                     File.Delete(fileName); // システムファイルとして認知できない場合一度削除して作成しなおす。
                 }
             }
+            // 読み込めるsystem.iniはそのまま使う
+            if (File.Exists(fileName)) return;
 
             // FOUR_DIGIT_YEAR takes the current calendar year, while the 帳票保存先フォルダ path uses
             // Common.FourDigitYear. These come from different sources and can differ.

@@ -320,6 +320,16 @@ namespace Checkmates
                 // Craete MainWindow
                 _MdiMain = AddForm<MainMenu>();
                 _MdiMain.Show();
+
+                _navi = AddForm<Navigator.Navigator>();
+                _navi.Show();
+
+                // Starter takes the main menu, so it is hooked up here as AddForm would do
+                _frm = new Starter(_MdiMain);
+                _frm.Shown += OnFormShown;
+                _frm.Closed += OnFormClosed;
+                _frm.Closing += OnFormClosing;
+                _frm.Show();
             }
             private void OnApplicationExit(object sender, EventArgs e)
             {

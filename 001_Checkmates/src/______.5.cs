@@ -2569,13 +2569,6 @@ namespace Checkmates
 			errTable.Clear();
 
 			DataSet dsXls = new DataSet();
-			// Only two tables are created, named after the first two sheet rows. The per-sheet
-			// loop below indexes dsXls.Tables[i], so the sheet list is expected to hold exactly
-			// two rows.
-			DataTable dtOmr = new DataTable(dataGridView1[1, 0].Value.ToString());
-			DataTable dtOcr = new DataTable(dataGridView1[1, 1].Value.ToString());
-			dsXls.Tables.Add(dtOmr);
-			dsXls.Tables.Add(dtOcr);
 
 			// 採点表をリセット
 			dataGridViewTITLE.Rows.Clear();
@@ -2587,6 +2580,7 @@ namespace Checkmates
 			for(i = 0; i < dataGridView1.Rows.Count; i++)
 			{
 				string prfNam = dataGridView1[1, i].Value.ToString();
+				dsXls.Tables.Add(prfNam);
 
 				// OMR.ini のDATAをそのまま表形式にして外部CSVのデータ型とする	※これによりCSV取込み処理は完全外部化される
 				string[] iniStr = FileReader.Read(Common.RootPath + "\\" + "OMR_" + prfNam + ".ini");

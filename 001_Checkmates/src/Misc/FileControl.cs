@@ -23,6 +23,8 @@ public static class FileControl
             if (!dstinfo.Exists)
             {
                 dstinfo.Create();
+                // Mono keeps the "does not exist" state read above until refreshed.
+                dstinfo.Refresh();
                 dstinfo.Attributes = srcinfo.Attributes;
             }
 

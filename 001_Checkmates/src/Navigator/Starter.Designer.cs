@@ -220,6 +220,7 @@ namespace Checkmates.Navigator
             this.dgvLv3.RowTemplate.Height = 21;
             this.dgvLv3.Size = new System.Drawing.Size(727, 372);
             this.dgvLv3.TabIndex = 8;
+            this.dgvLv3.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvLv3_CellContentClick);
             // 
             // Subject
             // 

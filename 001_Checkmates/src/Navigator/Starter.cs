@@ -43,6 +43,8 @@ namespace Checkmates.Navigator
             Lv3Class.EvChanged += UpdateBottom;
             Lv2Class = new Lv2("", this);
             Lv2Class.EvChanged += UpdateMiddle;
+            // WorkOMR does not exist yet on a new root
+            Directory.CreateDirectory(Legacy.RootPath);
             Lv1Class = new Lv1(Legacy.RootPath, this);
             Lv1Class.EvChanged += UpdateTop;
         }
@@ -57,10 +59,18 @@ namespace Checkmates.Navigator
 
         void UpdateMiddle(object sender, GenericEventArgs<string> e)
         {
-            dgvLv2.DataSource = new BindingSource(Lv2Class.Get().Item2, null);
+            InvokeAction(() =>
+            {
+                dgvLv2.DataSource = new BindingSource(Lv2Class.Get().Item2, null);
+            });
         }
 
         void UpdateBottom(object sender, GenericEventArgs<string> e)
+        {
+            InvokeAction(() => UpdateBottom());
+        }
+
+        void UpdateBottom()
         {
             var data = Lv3Class.Get().Item2;
 
@@ -96,7 +106,7 @@ namespace Checkmates.Navigator
         }
         private void Form1_Load(object sender, EventArgs e)
         {
-            examYear.Text = "2022";
+            examYear.Text = Common.FourDigitYear;
             var dic = Lv1Class.Get().Item2;
             dgvLv1.Rows.Clear();
 
@@ -105,7 +115,9 @@ namespace Checkmates.Navigator
                 dgvLv1.Rows.Add(key);
             }
             var temp1 = dic.ToArray();
-            // At least one entry is needed at each level. An empty level throws on index 0.
+            // A new root has no exam yet: the lists stay empty until one is made.
+            if (temp1.Length == 0) return;
+            // At least one entry is needed at each level below. An empty level throws on index 0.
             Lv2Class.LayerPosition = Legacy.RootPath + "\\" + temp1[0].Key;
 
             dic = Lv2Class.Get().Item2;
@@ -185,6 +197,13 @@ namespace Checkmates.Navigator
                 index2 = dgvLv2.CurrentRow.Index;
             }
             Lv3Class.LayerPosition = Legacy.RootPath + "\\" + temp1[index1].Key + "\\" + temp2[index2].Key;
+        }
+
+        private void dgvLv3_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            // 取込: the chosen subject folder is read, then processed, reviewed and scored
+            if (e.RowIndex < 0 || e.ColumnIndex != Scan.Index) return;
+            Legacy.StartOneShot(Lv3Class.LayerPosition + "\\" + dgvLv3.Rows[e.RowIndex].Cells[Subject.Index].Value);
         }
 
         private void dgvLv1_CellContentClick(object sender, DataGridViewCellEventArgs e)

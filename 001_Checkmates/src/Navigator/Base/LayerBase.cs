@@ -56,11 +56,12 @@ internal class FileSystem
         if (LayerPosition == "") return;
 
         // Only direct children are watched. With a Control set as SynchronizingObject, handlers
-        // run on the UI thread.
-        fsw = new FileSystemWatcher(LayerPosition)
+        // run on the UI thread. Last access is not watched: listing the folders here would
+        // itself raise it and refresh again without end.
+        fsw = new FileSystemWatcher(dirList.FullName)
         {
             NotifyFilter = NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.LastWrite |
-                           NotifyFilters.LastAccess | NotifyFilters.CreationTime,
+                           NotifyFilters.CreationTime,
             IncludeSubdirectories = false,
             SynchronizingObject = syncObj
         };
