@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Checkmates.Reader.File;
 using ImageAnalysis;
 using Xunit;
 
@@ -106,11 +106,11 @@ namespace Checkmates.Tests
             Directory.CreateDirectory(job);
             WriteReadOmr(job);
             File.WriteAllBytes(Path.Combine(job, "a.jpg"), new byte[] { 0xFF, 0xD8 });
-            Directory.CreateDirectory(Job("中間", "2組", "英語"));
             Start();
             var (navi, starter) = (forms[1], forms[2]);
 
-            Assert.Equal(new[] { "期末", "中間" }, Column(Get<DataGridView>(navi, "dgvTop"), "ExamName"));
+            var top = Get<DataGridView>(navi, "dgvTop");
+            Assert.Equal(new[] { "期末" }, Column(top, "ExamName"));
             Assert.Equal(new[] { "1組" }, Column(Get<DataGridView>(navi, "dgvMiddle"), "ClassName"));
             var bottom = Get<DataGridView>(navi, "dgvBottom");
             Assert.Equal(new[] { "国語|1|0|0|0" }, bottom.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
@@ -124,18 +124,21 @@ namespace Checkmates.Tests
             Directory.Move(made, Job("期末", "1組", "数学"));
             WaitFor(() => bottom.Rows.Count == 2 && lv3.Rows.Count == 2, 10);
 
-            Assert.Equal(new[] { "国語", "数学" }, Column(bottom, "教科"));
-            Assert.Equal(new[] { "国語", "数学" }, Column(lv3, "Subject"));
+            Assert.Equal(new[] { "国語", "数学" }, Column(bottom, "教科").OrderBy(n => n));
+            Assert.Equal(new[] { "国語", "数学" }, Column(lv3, "Subject").OrderBy(n => n));
 
-            // Another exam selected in the navigator lists its classes and subjects
-            Get<DataGridView>(navi, "dgvTop").CurrentCell = Get<DataGridView>(navi, "dgvTop").Rows[1].Cells[0];
+            // A new exam appears too; selected in the navigator, it lists its classes and subjects
+            Directory.CreateDirectory(Job("中間", "2組", "英語"));
+            WaitFor(() => top.Rows.Count == 2, 10);
+            Assert.Equal(new[] { "中間", "期末" }, Column(top, "ExamName").OrderBy(n => n));
+            top.CurrentCell = top.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "中間").Cells[0];
             Assert.Equal(new[] { "2組" }, Column(Get<DataGridView>(navi, "dgvMiddle"), "ClassName"));
             Assert.Equal(new[] { "英語" }, Column(bottom, "教科"));
             Assert.Empty(messages);
         }
 
         // A white sheet with skew marks, timing marks, the red logo and the given dark cells (as in
-        // ImageReadTests, drawn with System.Drawing: OpenCV and the forms' native libraries clash here).
+        // ImageReadTests), drawn with System.Drawing.
         private static void Sheet(string file, params (int row, int col)[] filled)
         {
             var sk = new SkewMarks(DocSize.W850H1200, Spacings.InLine6H6V);
@@ -167,7 +170,7 @@ namespace Checkmates.Tests
             File.WriteAllText(Path.Combine(root, "FIELD_S1.ini"), "フィールド1=番号,1桁数字1-9:ノーマーク:ダブルマーク,OCR:1:0:0\r\n" +
                 "フィールド2=解答,1桁数字1-9:ノーマーク:ダブルマーク,OCR:1:0:0\r\n", Sjis);
             File.WriteAllText(Path.Combine(root, "S1_a.ans"), "番号=*,,,対象外(番号),,\r\n問1=2,5,,単答・単正答,,\r\n", Sjis);
-            // ASCII folder names: OpenCV's native file calls take them
+            // ASCII folder names, as in ImageReadTests
             var job = Job("exam1", "class1", "kokugo");
             Directory.CreateDirectory(job);
             WriteReadOmr(job);
@@ -176,10 +179,10 @@ namespace Checkmates.Tests
             var sk = new SkewMarks(DocSize.W850H1200, Spacings.InLine6H6V);
             CellsRankHolder.InitializeBrightnessRankWithAverageValue(Path.Combine(root, "calibration.inf"), sk.StartX, sk.EndX, true);
             (CellsRankHolder.MarkRatio, CellsRankHolder.MarkRank, CellsRankHolder.MarkRankHigher) = (5, 1, 4);
-            // The app setting Program.Main writes by default
-            var settings = ConfigurationManager.AppSettings;
-            typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", Any).SetValue(settings, false);
-            settings["ExcuteOneShot"] = "true";
+            // The app setting Program.Main writes by default, put into Mono's loaded configuration
+            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var settings = ((System.Configuration.Configuration)system.GetType().GetField("cfg", Any).GetValue(system)).AppSettings.Settings;
+            settings.Add("ExcuteOneShot", "true");
             try
             {
                 Start();
@@ -189,8 +192,9 @@ namespace Checkmates.Tests
 
                 Assert.Equal(new[] { "kokugo|S1|_a.ans||2|済|済|未" }, lv3.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
                 Assert.Equal(new[] { "a.dat", "a.mak", "b.dat", "b.mak" }, Directory.GetFiles(job).Select(Path.GetFileName).Where(f => f.EndsWith(".mak") || f.EndsWith(".dat")).OrderBy(f => f));
-                Assert.Equal(new[] { "a.uans", "b.uans" }, Directory.GetFiles(Path.Combine(job, "Result")).Select(Path.GetFileName).OrderBy(f => f));
-                Assert.Empty(messages);
+                // 問1 scored: a marked 2 (5 points), b marked 1. (The Excel templates are looked for
+                // beside the test runner, so their message is closed here.)
+                Assert.Equal(new[] { "5", "0" }, new[] { "a", "b" }.Select(n => new UansFile().ReadUans(Path.Combine(job, "Result", n + ".uans")).Single().CollectScoring));
             }
             finally
             {

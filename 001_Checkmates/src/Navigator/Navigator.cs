@@ -41,8 +41,11 @@ namespace Checkmates.Navigator
             dgv.Rows.Clear();
             foreach (var key in layer.Get().Item2.Keys)
             {
-                var i = dgv.Rows.Add(key);
-                if (key.Equals(selected)) dgv.CurrentCell = dgv.Rows[i].Cells[0];
+                // 名前を入れてから追加する(追加時に先頭行が選ばれるため)
+                var row = new DataGridViewRow();
+                row.CreateCells(dgv, key);
+                dgv.Rows.Add(row);
+                if (key.Equals(selected)) dgv.CurrentCell = row.Cells[0];
             }
             if (dgv.CurrentRow == null && dgv.Rows.Count > 0) dgv.CurrentCell = dgv.Rows[0].Cells[0];
         }

@@ -174,6 +174,8 @@ namespace Checkmates.Navigator
 
             int index1 = 0;
             int index2 = 0;
+            // No exam yet on a new root
+            if (temp1.Length == 0) return;
 
             if (dgvLv1.CurrentRow != null)
             {
