@@ -25,15 +25,12 @@ namespace Checkmates.Tests
         private readonly Timer pump = new Timer { Interval = 50 };
         private Func<Form, bool> onDialog;
         private 正答配点登録 form;
-        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
         public AnswerKeyTests()
         {
             root = Path.Combine(Path.GetTempPath(), "akt_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(root);
             Common.RootPath = root;
-            // Japanese dates (Read.omr holds ToLongDateString() inside a comma-separated line).
-            CultureInfo.CurrentCulture = new CultureInfo("ja-JP");
             // The program's own default system.ini ([科目] list, [Excel]).
             var menu = (MainMenu)FormatterServices.GetUninitializedObject(typeof(MainMenu));
             typeof(MainMenu).GetMethod("CreateDefaultSystemIni", Any).Invoke(menu, new object[] { Path.Combine(root, "system.ini") });
@@ -74,7 +71,6 @@ namespace Checkmates.Tests
         public void Dispose()
         {
             pump.Dispose();
-            CultureInfo.CurrentCulture = culture;
             foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Dispose();
             Directory.Delete(root, true);
         }
@@ -263,7 +259,7 @@ namespace Checkmates.Tests
             var job = Path.Combine(root, Common.FourDigitYear, "WorkOMR", "期末試験", "第一中", "国語1");
             var omr = File.ReadAllLines(Path.Combine(job, "Read.omr"), Encoding.UTF8).Single().Split(',');
             Assert.Equal(10, omr.Length);
-            Assert.Equal(new[] { "SHEETA", "国語", "国語1", "SHEETA.cfg", "山田", DateTime.Now.ToLongDateString(), "0", "SHEETA_国語.ans", "", "107" }, omr);
+            Assert.Equal(new[] { "SHEETA", "国語", "国語1", "SHEETA.cfg", "山田", DateTime.Now.ToString("D", CultureInfo.GetCultureInfo("ja-JP")), "0", "SHEETA_国語.ans", "", "107" }, omr);
         }
 
         [Fact]

@@ -133,13 +133,13 @@ namespace Checkmates.Tests
         {
             Common.SubjectList.Clear();
             Common.SubjectList.AddRange(new[] { "国語", "", "数学", "英語", "理科" });
-            // Five candidates in groups A, A, B, C, D; question 1 right for the first four, question 2 for nobody.
+            // Five candidates in groups A, A, B, C, D; question 1 (2 points) right for the first four, question 2 for nobody.
             var groups = new[] { "A", "A", "B", "C", "D" };
             var overall = new OverallResult();
             var rows = new List<object[]>();
             for (int i = 0; i < 5; i++)
             {
-                var uans = Uans($"exam/国語/Result/s{i}.csv", $"1,1,1,1,{(i < 4 ? 1 : 0)}", "2,2,1,1,0");
+                var uans = Uans($"exam/国語/Result/s{i}.csv", $"1,1,1,2,{(i < 4 ? 2 : 0)}", "2,2,1,1,0");
                 overall.Personals.Add(Person("s" + i, "n" + i, 1, 1, 50, ("国語", 1, groups[i], uans)));
                 rows.Add(new object[] { "国語", "s" + i, uans });
             }

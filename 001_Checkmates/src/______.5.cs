@@ -2879,13 +2879,14 @@ namespace Checkmates
 						}
 						// Read.omr holds one line: sheet, subject group, subject name, OMRCFG
 						// value, creator, date, side flag, answer file name, an empty field and
-						// the subject code.
+						// the subject code. The date is written in Japanese, whose long form has
+						// no comma in any locale.
 						string sLine = csvTable.Rows[i]["帳票名"].ToString() + ","
 								   + csvTable.Rows[i]["教科"].ToString() + ","
 								   + csvTable.Rows[i]["科目名"].ToString() + ","
 								   + flgDocName + ","
 								   + strCreator + ","
-								   + DateTime.Now.ToLongDateString() + ","
+								   + DateTime.Now.ToString("D", System.Globalization.CultureInfo.GetCultureInfo("ja-JP")) + ","
 								   + singleSide.ToString() + ","
 								   + Path.ChangeExtension(csvTable.Rows[i]["ファイル"].ToString(), "ans") + ","
 								   + "," + csvTable.Rows[i]["科目コード"].ToString();

@@ -274,8 +274,8 @@ namespace Checkmates.Output.Excel
                             }
                         }
                         // Line 0 is skipped. Each remaining line must have exactly five
-                        // comma-separated fields, and the fifth field "1" counts as a correct
-                        // answer.
+                        // comma-separated fields, and earning the item's full points (fifth field
+                        // equal to the fourth, not 0) counts as a correct answer.
                         for (int id = 1; id < transFileStrs.Length; id++)
                         {
                             var transs = transFileStrs[id].Split(',');
@@ -286,7 +286,7 @@ namespace Checkmates.Output.Excel
                                 MessageBox.Show(string.Format("{0}の{1}行目のデータに異常があります。", row["UansFile"].ToString(), id + 1), "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return false;
                             }
-                            if (transs[4] == "1")
+                            if (transs[4] == transs[3] && transs[4] != "0")
                             {
                                 // Each correct answer is credited to the candidate's group in the
                                 // scoring results. A missing candidate, subject or group aborts
