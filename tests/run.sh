@@ -4,5 +4,6 @@
 set -e
 cd "$(dirname "$0")/.."
 dotnet build Checkmates.sln -c Release -nologo -v q
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+packages=$(dotnet nuget locals global-packages -l | sed "s/^global-packages: //")
+runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1200x24" mono "$runner" artifacts/bin/Checkmates.Tests/release/Checkmates.Tests.dll -noshadow -parallel none "$@"
