@@ -73,6 +73,14 @@ namespace Checkmates
         }
 
         /// <summary>
+        /// 業務フォルダ(試験\クラス\科目)の置き場 &lt;root&gt;\&lt;year&gt;\WorkOMR
+        /// </summary>
+        public static string WorkOmrPath
+        {
+            get { return Path.Combine(RootPath, FourDigitYear, "WorkOMR"); }
+        }
+
+        /// <summary>
         /// H6マークシートのXの基準取得（DataMatrix使用なし）
         /// </summary>
         /// <returns>X</returns>

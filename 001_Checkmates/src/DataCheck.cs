@@ -55,18 +55,10 @@ namespace Checkmates
             Tag = "データ精査";
         }
 
-        /// <summary>
-        /// &lt;root&gt;\&lt;year&gt;\WorkOMR
-        /// </summary>
-        private static string WorkOmrPath
-        {
-            get { return Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkOMR"); }
-        }
-
         private void DataCheck_Load(object sender, EventArgs e)
         {
             // 試験\クラス\科目 の3階層を表示
-            treeViewEx1.SetMonitorPath(WorkOmrPath, 2);
+            treeViewEx1.SetMonitorPath(Common.WorkOmrPath, 2);
         }
 
         /// <summary>
@@ -85,7 +77,7 @@ namespace Checkmates
                 MessageBox.Show("精査する科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            if (!RunJob(Path.Combine(WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
+            if (!RunJob(Path.Combine(Common.WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
             {
                 MessageBox.Show(node.Text + "の精査ができませんでした。\nRead.omr、帳票定義、フィールド定義、正答ファイルを確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

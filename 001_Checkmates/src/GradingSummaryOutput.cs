@@ -52,7 +52,7 @@ namespace Checkmates
         private void GradingSummaryOutput_Load(object sender, EventArgs e)
         {
             // 業務フォルダ（試験\学校\科目）の一覧
-            treeViewJob.SetMonitorPath(WorkOmrPath, 2);
+            treeViewJob.SetMonitorPath(Common.WorkOmrPath, 2);
         }
 
         /// <summary>
@@ -61,14 +61,6 @@ namespace Checkmates
         public void DisplayDataGridView(bool display)
         {
             dataGridView1.Visible = display;
-        }
-
-        /// <summary>
-        /// WorkOMRフォルダ
-        /// </summary>
-        private static string WorkOmrPath
-        {
-            get { return Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkOMR"); }
         }
 
         /// <summary>
@@ -81,7 +73,7 @@ namespace Checkmates
                 foreach (TreeNode school in exam.Nodes)
                     foreach (TreeNode subject in school.Nodes)
                         if (subject.Checked || school.Checked || exam.Checked)
-                            jobs.Add(Path.Combine(WorkOmrPath, exam.Text, school.Text, subject.Text));
+                            jobs.Add(Path.Combine(Common.WorkOmrPath, exam.Text, school.Text, subject.Text));
             if (jobs.Count == 0)
             {
                 MessageBox.Show("採点する業務が選択されていません。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -161,7 +153,7 @@ namespace Checkmates
                 var resultFolder = Path.Combine(jobFolder, "Result");
                 Directory.CreateDirectory(resultFolder);
                 // UansFileはWorkOMRからの相対パス
-                var relative = jobFolder.Substring(WorkOmrPath.Length).TrimStart('\\', '/') + "\\Result\\";
+                var relative = jobFolder.Substring(Common.WorkOmrPath.Length).TrimStart('\\', '/') + "\\Result\\";
 
                 foreach (var datFile in Directory.GetFiles(jobFolder, "*.dat").OrderBy(o => o))
                 {

@@ -24,15 +24,10 @@ namespace Checkmates
             Tag = "イメージ処理";
         }
 
-        private static string WorkOmrPath
-        {
-            get { return Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkOMR"); }
-        }
-
         private void ImageProcess_Load(object sender, EventArgs e)
         {
             // 試験\クラス\科目 の3階層を表示
-            treeViewEx1.SetMonitorPath(WorkOmrPath, 2);
+            treeViewEx1.SetMonitorPath(Common.WorkOmrPath, 2);
         }
 
         /// <summary>
@@ -54,7 +49,7 @@ namespace Checkmates
                 MessageBox.Show("処理する科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            if (!RunJob(Path.Combine(WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
+            if (!RunJob(Path.Combine(Common.WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
             {
                 MessageBox.Show(node.Text + "の処理ができませんでした。\nRead.omrと帳票定義を確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

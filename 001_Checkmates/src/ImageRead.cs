@@ -53,18 +53,10 @@ namespace Checkmates
             Tag = "イメージ取り込み";
         }
 
-        /// <summary>
-        /// &lt;root&gt;\&lt;year&gt;\WorkOMR
-        /// </summary>
-        private static string WorkOmrPath
-        {
-            get { return Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkOMR"); }
-        }
-
         private void ImageRead_Load(object sender, EventArgs e)
         {
             // 試験\クラス\科目 の3階層を表示
-            treeViewEx1.SetMonitorPath(WorkOmrPath, 2);
+            treeViewEx1.SetMonitorPath(Common.WorkOmrPath, 2);
         }
 
         /// <summary>
@@ -72,11 +64,11 @@ namespace Checkmates
         /// </summary>
         public void CallJpgImport(string relativeJobPath)
         {
-            if (treeViewEx1.Nodes.Count == 0) treeViewEx1.SetMonitorPath(WorkOmrPath, 2);
+            if (treeViewEx1.Nodes.Count == 0) treeViewEx1.SetMonitorPath(Common.WorkOmrPath, 2);
             var node = treeViewEx1.FindNode(relativeJobPath);
             if (node != null) treeViewEx1.SelectedNode = node;
 
-            StartReading(Path.Combine(WorkOmrPath, relativeJobPath.Replace('\\', Path.DirectorySeparatorChar)));
+            StartReading(Path.Combine(Common.WorkOmrPath, relativeJobPath.Replace('\\', Path.DirectorySeparatorChar)));
         }
 
         private string SelectedJobFolder()
@@ -87,7 +79,7 @@ namespace Checkmates
                 MessageBox.Show("取り込む科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return null;
             }
-            return Path.Combine(WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text);
+            return Path.Combine(Common.WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text);
         }
 
         /// <summary>

@@ -539,6 +539,13 @@ namespace Checkmates
 
             try
             {
+                // The navigators list and watch the job folders from the first start on.
+                Directory.CreateDirectory(Common.WorkOmrPath);
+            }
+            catch { }
+
+            try
+            {
                 // The kekka.txt file next to the executable is removed at every start. Its
                 // absence, or any error deleting it, is ignored.
                 File.Delete(Application.StartupPath + @"\kekka.txt");

@@ -18,10 +18,6 @@ namespace Checkmates.Navigator
         {
             InitializeComponent();
 
-            // <root>\<year>\WorkOMR は初回起動ではまだ無い
-            var root = Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkOMR");
-            Directory.CreateDirectory(root);
-
             // 各レイヤはフォルダを監視し、変わると一覧を作り直す
             BottomLayer = new LvBottom("", this);
             BottomLayer.EvChanged += (s, e) => dgvBottom.DataSource = BottomLayer.Get().Item2;
@@ -29,7 +25,7 @@ namespace Checkmates.Navigator
             MiddleLayer.EvChanged += (s, e) => Fill(dgvMiddle, MiddleLayer);
             TopLayer = new LvTop("", this);
             TopLayer.EvChanged += (s, e) => Fill(dgvTop, TopLayer);
-            TopLayer.LayerPosition = root;
+            TopLayer.LayerPosition = Common.WorkOmrPath;
         }
 
         /// <summary>

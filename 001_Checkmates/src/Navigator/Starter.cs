@@ -43,8 +43,6 @@ namespace Checkmates.Navigator
             Lv3Class.EvChanged += UpdateBottom;
             Lv2Class = new Lv2("", this);
             Lv2Class.EvChanged += UpdateMiddle;
-            // WorkOMR does not exist yet on a new root
-            Directory.CreateDirectory(Legacy.RootPath);
             Lv1Class = new Lv1(Legacy.RootPath, this);
             Lv1Class.EvChanged += UpdateTop;
         }
