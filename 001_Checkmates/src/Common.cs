@@ -801,6 +801,13 @@ namespace Checkmates
         /// </summary>
         public static string 帳票保存先フォルダ;
         /// <summary>
+        /// 帳票の出力先（帳票保存先フォルダ、未設定なら &lt;root&gt;\&lt;year&gt;\WorkExcel）
+        /// </summary>
+        public static string ReportFolder
+        {
+            get { return string.IsNullOrEmpty(帳票保存先フォルダ) ? Path.Combine(RootPath, FourDigitYear, "WorkExcel") : 帳票保存先フォルダ; }
+        }
+        /// <summary>
         /// 帳票読み込み枚数
         /// </summary>
         public static string 帳票読み込み枚数;

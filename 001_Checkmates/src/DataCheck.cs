@@ -390,8 +390,7 @@ namespace Checkmates
                 MessageBox.Show("出力するデータがありません。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            var folder = string.IsNullOrEmpty(Common.帳票保存先フォルダ) ? Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkExcel") : Common.帳票保存先フォルダ;
-            var fileName = Path.Combine(folder, "精査結果_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx");
+            var fileName = Path.Combine(Common.ReportFolder, "精査結果_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx");
             if (new DataReviewOutput().Output(fileName, dataGridView1.Rows.Cast<DataGridViewRow>()))
                 MessageBox.Show(fileName + "\nに出力しました。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

@@ -96,7 +96,7 @@ namespace Checkmates
         {
             dataGridView1.EndEdit();
             if (OutputReports())
-                MessageBox.Show(ReportFolder + "に出力しました。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(Common.ReportFolder + "に出力しました。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         /// <summary>
@@ -106,18 +106,6 @@ namespace Checkmates
         {
             _table.Rows.Clear();
             return ScoreJob(jobFolder) && _table.Rows.Count > 0 && OutputReports();
-        }
-
-        /// <summary>
-        /// 帳票保存先フォルダ
-        /// </summary>
-        private static string ReportFolder
-        {
-            get
-            {
-                return string.IsNullOrEmpty(Common.帳票保存先フォルダ)
-                    ? Path.Combine(Common.RootPath, Common.FourDigitYear, "WorkExcel") : Common.帳票保存先フォルダ;
-            }
         }
 
         /// <summary>
@@ -359,7 +347,7 @@ namespace Checkmates
                 return false;
             }
 
-            var folder = ReportFolder;
+            var folder = Common.ReportFolder;
             Directory.CreateDirectory(folder);
 
             var overallResult = OverallResultJson.Output(Path.Combine(folder, "集計結果.json"), _table);

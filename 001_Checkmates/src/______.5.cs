@@ -102,17 +102,15 @@ namespace Checkmates
 		private System.Windows.Forms.Button button_ExcelImport;
 
 		// Managed INI reading ([section] / key=value, names compared case-insensitively, spaces trimmed):
-		// a missing file, section or key gives the default. Files are UTF-8 or Shift_JIS.
+		// a missing file, section or key gives the default. Files are read as FileReader reads them
+		// (Shift_JIS, or UTF-8 with a BOM).
 		public static uint GetPrivateProfileString(string lpAppName,string lpKeyName,string lpDefault,System.Text.StringBuilder lpReturnedString,uint nSize,string lpFileName)
 		{
 			string val = null, section = null;
-			if (File.Exists(lpFileName))
+			string[] lines = FileReader.Read(lpFileName);
+			if (lines != null)
 			{
-				byte[] bytes = File.ReadAllBytes(lpFileName);
-				string text;
-				try { text = new UTF8Encoding(false, true).GetString(bytes); }
-				catch (DecoderFallbackException) { text = Encoding.GetEncoding("Shift_JIS").GetString(bytes); }
-				foreach (string line in text.TrimStart('\uFEFF').Split('\n').Select(l => l.Trim()))
+				foreach (string line in lines.Select(l => l.Trim()))
 				{
 					if (line.StartsWith("[") && line.EndsWith("]")) section = line.Substring(1, line.Length - 2).Trim();
 					else if (val == null && line.Contains("=") && string.Equals(section, lpAppName, StringComparison.OrdinalIgnoreCase)

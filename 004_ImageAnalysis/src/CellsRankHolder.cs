@@ -32,7 +32,7 @@ namespace ImageAnalysis
         public static void InitializeBrightnessRank(string calibrationInfPath, int startX, int endX)
         {
             var table = ReadCalibration(calibrationInfPath, startX, endX, true);
-            var average = Average(table.Values, true);
+            var average = Average(table.Values);
             sLevels = Enumerable.Range(0, MaxColumns).Select(x => table.TryGetValue(x, out var l) ? l : average).ToArray();
             SkewMarks.RankF_Brightness = average[RankCount - 1];
         }
@@ -42,7 +42,7 @@ namespace ImageAnalysis
         /// </summary>
         public static void InitializeBrightnessRankWithAverageValue(string calibrationInfPath, int startX, int endX, bool atStartUp)
         {
-            var average = Average(ReadCalibration(calibrationInfPath, startX, endX, atStartUp).Values, atStartUp);
+            var average = Average(ReadCalibration(calibrationInfPath, startX, endX, atStartUp).Values);
             sLevels = Enumerable.Repeat(average, MaxColumns).ToArray();
             SkewMarks.RankF_Brightness = average[RankCount - 1];
         }
@@ -67,7 +67,7 @@ namespace ImageAnalysis
             return table;
         }
 
-        static int[] Average(ICollection<int[]> levels, bool atStartUp)
+        static int[] Average(ICollection<int[]> levels)
         {
             if (levels.Count == 0)
             {
