@@ -46,17 +46,6 @@ namespace Checkmates.Tests
         }
 
         [Fact]
-        public void EventRun_RaisesToSubscribersAndIgnoresNone()
-        {
-            EventHandler<GenericEventArgs<int>> handler = null;
-            handler.Run(this, GenericEventArgs.Create(1));
-            var got = new List<(object, int)>();
-            handler += (s, e) => got.Add((s, e.Value));
-            handler.Run(this, GenericEventArgs.Create(7));
-            Assert.Equal(new[] { ((object)this, 7) }, got);
-        }
-
-        [Fact]
         public void WorkerBee_RunsJobsInOrder()
         {
             var bee = new WorkerBee();

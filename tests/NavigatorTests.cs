@@ -182,13 +182,35 @@ namespace Checkmates.Tests
             // The app setting Program.Main writes by default, put into Mono's loaded configuration
             var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             var settings = ((System.Configuration.Configuration)system.GetType().GetField("cfg", Any).GetValue(system)).AppSettings.Settings;
-            settings.Add("ExcuteOneShot", "true");
+            settings.Add("ExcuteOneShot", "false");
             try
             {
                 Start();
                 var lv3 = Get<DataGridView>(forms[2], "dgvLv3");
-                typeof(DataGridView).GetMethod("OnCellContentClick", Any).Invoke(lv3, new object[] { new DataGridViewCellEventArgs(lv3.Columns["Scan"].Index, 0) });
+                Action scan = () => typeof(DataGridView).GetMethod("OnCellContentClick", Any).Invoke(lv3, new object[] { new DataGridViewCellEventArgs(lv3.Columns["Scan"].Index, 0) });
+                var read = ((MainMenu)forms[0]).GetImageRead();
+                Func<bool> hooked = () => new[] { "EvOneReadDone", "EvOneAnalizeDone" }.Any(n => typeof(ImageRead).GetField(n, Any).GetValue(read) != null);
+                var progress = 0;
+                ((Checkmates.Navigator.Core.LegacyProvider)forms[2].GetType().GetProperty("Legacy", Any).GetValue(forms[2])).EvProgress += (s, e) => progress++;
+
+                // A chain that stops after reading (ExcuteOneShot=false) takes the handlers of 取込 off; a read that
+                // cannot start (no sheet definition) leaves them, and the next 取込 must not hook them twice.
+                scan();
+                WaitFor(() => Get<Label>(read, "lblStatus").Text.StartsWith("読み取り終了"), 60);
+                Assert.False(hooked());
+                Assert.Empty(Directory.GetFiles(job, "*.mak"));
+                File.Move(Path.Combine(root, "OMR_S1.ini"), Path.Combine(root, "OMR_S1.bak"));
+                scan();
+                Assert.Contains(messages, m => m.Contains("帳票定義が読み込めません"));
+                File.Move(Path.Combine(root, "OMR_S1.bak"), Path.Combine(root, "OMR_S1.ini"));
+
+                settings["ExcuteOneShot"].Value = "true";
+                progress = 0;
+                scan();
                 WaitFor(() => Directory.Exists(Path.Combine(job, "Result")) && Convert.ToString(lv3.Rows[0].Cells["Evaluate"].Value) == "済", 120);
+                // Progress once per sheet, after 精査 and after 出力
+                Assert.Equal(4, progress);
+                Assert.False(hooked());
 
                 Assert.Equal(new[] { "kokugo|S1|_a.ans||2|済|済|未" }, lv3.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
                 Assert.Equal(new[] { "a.dat", "a.mak", "b.dat", "b.mak" }, Directory.GetFiles(job).Select(Path.GetFileName).Where(f => f.EndsWith(".mak") || f.EndsWith(".dat")).OrderBy(f => f));

@@ -15,7 +15,7 @@ namespace Checkmates
         internal event EventHandler<GenericEventArgs<string>> EvOneScrutinyDone;
 
         /// <summary>
-        /// 出力終了（値：-1）
+        /// 一括処理の終了。途中で止まった時も来る（値：-1）
         /// </summary>
         internal event EventHandler<GenericEventArgs<long>> EvOneOutputDone;
 
@@ -33,14 +33,20 @@ namespace Checkmates
         /// </summary>
         internal void Run()
         {
-            if (!bool.TryParse(ConfigurationManager.AppSettings["ExcuteOneShot"], out var excute) || !excute) return;
+            try
+            {
+                if (!bool.TryParse(ConfigurationManager.AppSettings["ExcuteOneShot"], out var excute) || !excute) return;
 
-            if (!mainMenu.GetImageProcess(false).RunJob(jobFolder)) return;
-            if (!mainMenu.GetDataCheck(false).RunJob(jobFolder)) return;
-            EvOneScrutinyDone.Run(this, GenericEventArgs.Create(jobFolder));
+                if (!mainMenu.GetImageProcess(false).RunJob(jobFolder)) return;
+                if (!mainMenu.GetDataCheck(false).RunJob(jobFolder)) return;
+                EvOneScrutinyDone.Run(this, GenericEventArgs.Create(jobFolder));
 
-            if (!mainMenu.GetGradingSummaryOutput(false).RunJob(jobFolder)) return;
-            EvOneOutputDone.Run(this, GenericEventArgs.Create(-1L));
+                mainMenu.GetGradingSummaryOutput(false).RunJob(jobFolder);
+            }
+            finally
+            {
+                EvOneOutputDone.Run(this, GenericEventArgs.Create(-1L));
+            }
         }
     }
 }

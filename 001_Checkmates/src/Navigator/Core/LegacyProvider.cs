@@ -63,6 +63,9 @@ namespace Checkmates.Navigator.Core
             // Minimizes the main window while the image reader runs.
             MdiMain.WindowState = FormWindowState.Minimized;
             uiImgRead = MdiMain.GetImageRead();
+            // A read that never started (no sheet definition) leaves them hooked: never hook them twice.
+            uiImgRead.EvOneReadDone -= OneReadDone;
+            uiImgRead.EvOneAnalizeDone -= OneAnalizeDone;
             uiImgRead.EvOneReadDone += OneReadDone;
             uiImgRead.EvOneAnalizeDone += OneAnalizeDone;
 
@@ -99,8 +102,8 @@ namespace Checkmates.Navigator.Core
 
         private void OneOutputDone(object sender, GenericEventArgs<long> e)
         {
-            // Detaches every handler once output is done, so the next StartOneShot call does not
-            // stack a second set on the same reader.
+            // Detaches every handler once the chain has ended (UiOneShot raises this however it ends),
+            // so the next StartOneShot call does not stack a second set on the same reader.
             uiImgRead.EvOneReadDone -= OneReadDone;
             uiImgRead.EvOneAnalizeDone -= OneAnalizeDone;
             oneShot.EvOneScrutinyDone -= OneScrutinyDone;
