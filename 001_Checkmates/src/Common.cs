@@ -81,6 +81,21 @@ namespace Checkmates
         }
 
         /// <summary>
+        /// ツリー(試験\クラス\科目)で選んだ科目の業務フォルダ。科目が選ばれていなければ知らせてnull
+        /// </summary>
+        /// <param name="verb">「取り込む」など、メッセージの科目の前に付ける語</param>
+        public static string SelectedJobFolder(System.Windows.Forms.TreeView tree, string verb)
+        {
+            var node = tree.SelectedNode;
+            if (node == null || node.Level != 2)
+            {
+                System.Windows.Forms.MessageBox.Show(verb + "科目を選択してください。", "確認", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                return null;
+            }
+            return Path.Combine(WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text);
+        }
+
+        /// <summary>
         /// H6マークシートのXの基準取得（DataMatrix使用なし）
         /// </summary>
         /// <returns>X</returns>

@@ -71,15 +71,11 @@ namespace Checkmates
 
         private void btnRun_Click(object sender, EventArgs e)
         {
-            var node = treeViewEx1.SelectedNode;
-            if (node == null || node.Level != 2)
+            var jobFolder = Common.SelectedJobFolder(treeViewEx1, "精査する");
+            if (jobFolder == null) return;
+            if (!RunJob(jobFolder))
             {
-                MessageBox.Show("精査する科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return;
-            }
-            if (!RunJob(Path.Combine(Common.WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
-            {
-                MessageBox.Show(node.Text + "の精査ができませんでした。\nRead.omr、帳票定義、フィールド定義、正答ファイルを確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Path.GetFileName(jobFolder) + "の精査ができませんでした。\nRead.omr、帳票定義、フィールド定義、正答ファイルを確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

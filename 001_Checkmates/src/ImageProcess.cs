@@ -43,15 +43,11 @@ namespace Checkmates
         /// </summary>
         private void btnProcess_Click(object sender, EventArgs e)
         {
-            var node = treeViewEx1.SelectedNode;
-            if (node == null || node.Level != 2)
+            var jobFolder = Common.SelectedJobFolder(treeViewEx1, "処理する");
+            if (jobFolder == null) return;
+            if (!RunJob(jobFolder))
             {
-                MessageBox.Show("処理する科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return;
-            }
-            if (!RunJob(Path.Combine(Common.WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text)))
-            {
-                MessageBox.Show(node.Text + "の処理ができませんでした。\nRead.omrと帳票定義を確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Path.GetFileName(jobFolder) + "の処理ができませんでした。\nRead.omrと帳票定義を確認して下さい。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

@@ -71,23 +71,12 @@ namespace Checkmates
             StartReading(Path.Combine(Common.WorkOmrPath, relativeJobPath.Replace('\\', Path.DirectorySeparatorChar)));
         }
 
-        private string SelectedJobFolder()
-        {
-            var node = treeViewEx1.SelectedNode;
-            if (node == null || node.Level != 2)
-            {
-                MessageBox.Show("取り込む科目を選択してください。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return null;
-            }
-            return Path.Combine(Common.WorkOmrPath, node.Parent.Parent.Text, node.Parent.Text, node.Text);
-        }
-
         /// <summary>
         /// 「画像取込」：選んだjpgを業務フォルダにコピーして読み取る
         /// </summary>
         private void btnImport_Click(object sender, EventArgs e)
         {
-            var jobFolder = SelectedJobFolder();
+            var jobFolder = Common.SelectedJobFolder(treeViewEx1, "取り込む");
             if (jobFolder == null) return;
 
             if (openFileDialog1.ShowDialog(this) != DialogResult.OK) return;
@@ -111,7 +100,7 @@ namespace Checkmates
         /// </summary>
         private void btnRead_Click(object sender, EventArgs e)
         {
-            var jobFolder = SelectedJobFolder();
+            var jobFolder = Common.SelectedJobFolder(treeViewEx1, "取り込む");
             if (jobFolder == null) return;
             StartReading(jobFolder);
         }
