@@ -120,23 +120,10 @@ namespace Checkmates
                 var omr = OmrFile.GetOmr(Path.Combine(jobFolder, "Read.omr"));
                 if (omr == null)
                     return false;
-                // 科目コードはRead.omrの10項目目
-                var subjectCode = FileReader.OneStepRead(Path.Combine(jobFolder, "Read.omr"), null).Split(',')[9];
 
-                var ansLines = FileReader.Read(Path.Combine(Common.RootPath, omr.AnsFileName));
-                if (ansLines == null)
+                var answers = AnsFile.GetItems(Path.Combine(Common.RootPath, omr.AnsFileName));
+                if (answers == null)
                     return false;
-                var answers = new List<string[]>();
-                foreach (var line in ansLines)
-                {
-                    var items = line.Split(Common.CSVSeparator);
-                    if (items.Length != 7)
-                    {
-                        MessageBox.Show(omr.AnsFileName + "のフォーマットが合っていません。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        return false;
-                    }
-                    answers.Add(items);
-                }
 
                 var resultFolder = Path.Combine(jobFolder, "Result");
                 Directory.CreateDirectory(resultFolder);
@@ -158,7 +145,7 @@ namespace Checkmates
 
                     var row = _table.NewRow();
                     row["✓"] = true;
-                    row["No."] = subjectCode;
+                    row["No."] = omr.SubjectCode;
                     row["帳票名"] = omr.SheetName;
                     row["科目名"] = omr.Jobs;
                     row["教科"] = omr.Subject;
@@ -197,7 +184,7 @@ namespace Checkmates
             {
                 var correct = answers[i][1].Split(':');
                 var scores = answers[i][2].Split(':');
-                var user = i < values.Count ? (values[i] ?? "") : "";
+                var user = UserValue(values, i);
                 var marks = user.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 
                 switch (answers[i][4])

@@ -60,9 +60,7 @@ namespace Checkmates
         {
             dataGridView1.Rows.Clear();
 
-            var omrFile = Path.Combine(jobFolder, "Read.omr");
-            if (!File.Exists(omrFile)) return false;
-            var omr = OmrFile.GetOmr(omrFile);
+            var omr = OmrFile.GetOmr(Path.Combine(jobFolder, "Read.omr"));
             if (omr == null) return false;
             // 項目（BLOCKn=.txtの行番号）
             var ini = new OmrConfigIniFile().GetOmrConfigIni(Path.Combine(Common.RootPath, "OMR_" + omr.SheetName + ".ini"));

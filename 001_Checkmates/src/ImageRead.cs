@@ -64,7 +64,6 @@ namespace Checkmates
         /// </summary>
         public void CallJpgImport(string relativeJobPath)
         {
-            if (treeViewEx1.Nodes.Count == 0) treeViewEx1.SetMonitorPath(Common.WorkOmrPath, 2);
             var node = treeViewEx1.FindNode(relativeJobPath);
             if (node != null) treeViewEx1.SelectedNode = node;
 

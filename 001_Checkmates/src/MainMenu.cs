@@ -382,8 +382,10 @@ namespace Checkmates
                 if (!string.IsNullOrEmpty(line))
                     Common.RootPath = line.Replace("ROOTPATH=", "");
                 // The other settings come from the system.ini of that root (where WriteIni saves
-                // them), when it has one.
-                ini = FileReader.Read(Path.Combine(Common.RootPath, "system.ini")) ?? ini;
+                // them), when it is another one and has one.
+                var rootIni = Path.Combine(Common.RootPath, "system.ini");
+                if (rootIni != startIni)
+                    ini = FileReader.Read(rootIni) ?? ini;
 
                 line = ini.Where((string w) => w.StartsWith("個人結果表=")).FirstOrDefault();
                 if (!string.IsNullOrEmpty(line))

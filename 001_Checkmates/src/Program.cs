@@ -287,8 +287,10 @@ namespace Checkmates
             /// </summary>
             private T AddForm<T>() where T : Form, new()
             {
-                T newForm = new T();
-
+                return AddForm(new T());
+            }
+            private T AddForm<T>(T newForm) where T : Form
+            {
                 newForm.Shown += OnFormShown;
                 newForm.Closed += OnFormClosed;
                 newForm.Closing += OnFormClosing;
@@ -324,11 +326,7 @@ namespace Checkmates
                 _navi = AddForm<Navigator.Navigator>();
                 _navi.Show();
 
-                // Starter takes the main menu, so it is hooked up here as AddForm would do
-                _frm = new Starter(_MdiMain);
-                _frm.Shown += OnFormShown;
-                _frm.Closed += OnFormClosed;
-                _frm.Closing += OnFormClosing;
+                _frm = AddForm(new Starter(_MdiMain));
                 _frm.Show();
             }
             private void OnApplicationExit(object sender, EventArgs e)

@@ -55,6 +55,11 @@ public class Omr
     public string NameMasterFile;
 
     /// <summary>
+    /// 科目コード
+    /// </summary>
+    public string SubjectCode;
+
+    /// <summary>
     /// 解答データのショートネームを取得する
     /// </summary>
     /// <returns>ショートネーム</returns>

@@ -17,8 +17,7 @@ namespace Checkmates.Reader.File
             }
             // Splits on a literal comma rather than Common.CSVSeparator.
             var ds = datas.Split(',');
-            // Exactly ten fields are required, but only the first nine are assigned and the tenth
-            // is ignored.
+            // Exactly ten fields are required.
             if (ds.Length != 10)
             {
                 MessageBox.Show(fileName + "のデータが壊れています。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -36,6 +35,7 @@ namespace Checkmates.Reader.File
                 Sides = ds[i++],
                 AnsFileName = ds[i++],
                 NameMasterFile = ds[i++],
+                SubjectCode = ds[i++],
             };
             return re;
         }
