@@ -102,6 +102,8 @@ namespace ImageAnalysis
         int IdentifyRankOfCell(Mat gray, int x, int y)
         {
             var levels = sLevels[x];
+            // ランクkになる明るさの上限（ランクk-1とkの中間）
+            var cuts = Enumerable.Range(1, RankCount - 1).Select(k => (levels[k - 1] + levels[k]) / 2).ToArray();
             var r = mCells[y, x];
             var roi = new Rect((int)r.X, (int)r.Y, (int)r.Width, (int)r.Height).Intersect(new Rect(0, 0, gray.Width, gray.Height));
             if (roi.Width <= 0 || roi.Height <= 0) return 0;
@@ -117,7 +119,7 @@ namespace ImageAnalysis
                         var v = cell.At<byte>(py, px);
                         var rank = 0;
                         for (var k = 1; k < RankCount; k++)
-                            if (v <= (levels[k - 1] + levels[k]) / 2) rank = k;
+                            if (v <= cuts[k - 1]) rank = k;
                         pixelRanks[i++] = rank;
                     }
             }
