@@ -235,5 +235,117 @@ namespace Checkmates.Tests
             Assert.Equal(new[] { "帳票を選択して下さい。" }, messages);
             Assert.Empty(Directory.GetFileSystemEntries(root));
         }
+
+        // --- frame editing: hover, resize and numbering ---
+
+        // a new sheet with one defined field, edit mode on, zoom 100, grid lines drawn
+        private 帳票定義処理 EditSheet()
+        {
+            var f = Open();
+            Get<TextBox>(f, "textBox帳票").Text = "S";
+            Call(f, "button4_Click", null, EventArgs.Empty);
+            Get<CheckBox>(f, "checkBoxEDIT").Checked = true;
+            Get<ComboBox>(f, "comboBox1").SelectedItem = "100";
+            Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("氏名");
+            DefineField(f, 0);
+            Get<PictureBox>(f, "pictureBox1").Refresh();
+            return f;
+        }
+
+        private void AddFrame(帳票定義処理 f, int x, int y)
+        {
+            Call(f, "pictureBox1_MouseDown", Get<PictureBox>(f, "pictureBox1"), Mouse(MouseButtons.Right, x, y));
+            Call(f, "読み取り範囲枠の追加AToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void Hover_AfterMissingEveryFrame_StillSelectsAFrame()
+        {
+            var f = EditSheet();
+            try
+            {
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                AddFrame(f, 300, 300);
+                var pic = Get<PictureBox>(f, "pictureBox1");
+                Call(f, "pictureBox1_MouseMove", pic, Mouse(MouseButtons.None, 100, 100));   // misses
+                Call(f, "pictureBox1_MouseMove", pic, Mouse(MouseButtons.None, 310, 310));
+                Assert.True(Get<RecObjIterator>(f, "recIter").Recs.Single(r => r.WakuMode == 5).isSelect);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void DiagonalDrag_OfOcrFrame_GrowsByThePointerMove()
+        {
+            var f = EditSheet();
+            try
+            {
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                AddFrame(f, 300, 300);
+                var p = Rects(f, 5).Single();
+                var pic = Get<PictureBox>(f, "pictureBox1");
+                Call(f, "pictureBox1_MouseDown", pic, Mouse(MouseButtons.Left, p.Right - 2, p.Bottom - 2));
+                Call(f, "pictureBox1_MouseMove", pic, Mouse(MouseButtons.Left, p.Right + 28, p.Bottom + 18));
+                Assert.Equal(new Size(p.Width + 30, p.Height + 20), Rects(f, 5).Single().Size);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void WidthDrag_OfOneGrid_LeavesTheOtherGridAndKeepsSelection()
+        {
+            var f = EditSheet();
+            try
+            {
+                AddFrame(f, 400, 400);
+                AddFrame(f, 400, 1200);
+                var recs = Get<RecObjIterator>(f, "recIter").Recs;
+                var a = recs.First(r => r.WakuMode == 1);
+                var b = recs.Last(r => r.WakuMode == 1);
+                var pic = Get<PictureBox>(f, "pictureBox1");
+                Call(f, "pictureBox1_MouseDown", pic, Mouse(MouseButtons.Left, a.Rec.Right - 2, a.Rec.Top + 10));
+                Call(f, "pictureBox1_MouseMove", pic, Mouse(MouseButtons.Left, a.Rec.Right + 120, a.Rec.Top + 10));
+                Assert.Same(a, recs[(int)Get<long>(f, "RecCnt")]);
+                Assert.Equal(new[] { a.OyaNumber, b.OyaNumber }, recs.Where(r => r.WakuMode == 8).Select(r => r.OyaNumber).OrderBy(o => o));
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void ZeroRowInterval_AddsAGridWithoutHanging()
+        {
+            var f = EditSheet();
+            var field = typeof(帳票定義処理).GetField("recIter", Any);
+            var iter = (RecObjIterator)field.GetValue(f);
+            bool done = false;
+            // an endless cell loop is cut off by taking the frame list away from the form
+            var watch = new System.Threading.Thread(() =>
+            {
+                while (!done && iter.Recs.Count < 100000) System.Threading.Thread.Sleep(10);
+                if (!done) field.SetValue(f, null);
+            });
+            try
+            {
+                Get<TextBox>(f, "textBox縦間隔").Text = "0";
+                watch.Start();
+                try { AddFrame(f, 400, 400); }
+                finally { done = true; watch.Join(); field.SetValue(f, iter); }
+                Assert.InRange(iter.Recs.Count(r => r.WakuMode == 20), 1, 1000);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void Delete_ThenAdd_GivesTheNewFrameAFreeNumber()
+        {
+            var it = new RecObjIterator();
+            long n = 0;
+            int x = 0, y = 0, w = 0, h = 0;
+            for (int i = 0; i < 3; i++) it.init(i * 100, 0, 50, 50, 5, ref n, i, 100, true, true, ref x, ref y, ref w, ref h);
+            it.Delete(1);
+            it.init(400, 0, 50, 50, 5, ref n, 3, 100, true, true, ref x, ref y, ref w, ref h);
+            it.xResize(n, 10, -1);
+            Assert.Equal(new[] { 50, 50, 60 }, it.Recs.Select(r => r.Rec.Width));
+        }
     }
 }

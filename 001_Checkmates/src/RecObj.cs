@@ -249,6 +249,10 @@ namespace Checkmates
 					{
 						gra.DrawRectangle(pen, Tmprect);
 					}
+					if (this.isSelect濃)
+					{
+						pen.Dispose();
+					}
 
 
 				}

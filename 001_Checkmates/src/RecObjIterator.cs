@@ -36,8 +36,8 @@ namespace Checkmates
             RecItem.上下 = 上から下;
             RecItem.Grid_Mode = GridMode;
             // The new frame's number is the list length before it is added, so the first frame is
-            // 0 and each add takes the next index. After Delete shrinks the list, the next number
-            // can equal one already held by a remaining frame.
+            // 0 and each add takes the next index. Delete renumbers the frames left, so the number
+            // stays free.
             RecCount = Recs.Count;
 
             double retX;
@@ -597,6 +597,8 @@ namespace Checkmates
                     break;
 
                 }
+            RedPen.Dispose();
+            DrawFont.Dispose();
             }
         /// <summary>
         /// Pushes the shared zoom and display switches into every frame before drawing, so each
@@ -762,6 +764,10 @@ namespace Checkmates
                     break;
                     }
                 n++;
+                }
+            for (n = 0; n < Recs.Count; n++)
+                {
+                Recs[n].RecCount = n;
                 }
             }
 

@@ -48,9 +48,9 @@ namespace Checkmates
             }
 
 
-            // RecCnt of -1 means no frame is selected, and every branch below indexes recIter.Recs
-            // with it.
-            if (RecCnt == -1)
+            // RecCnt of -1 means no frame is selected, and every branch below but the hover test
+            // indexes recIter.Recs with it.
+            if (RecCnt == -1 && e.Button == MouseButtons.Left)
             {
                 return;
             }
@@ -64,10 +64,10 @@ namespace Checkmates
             // For grid frames (WakuMode 1 and 2), the pointer is converted from screen pixels to
             // image pixels by dividing by the zoom percent in comboBox1. For example, at zoom 50 a
             // pointer X of 200 gives 200 * (100 / 50) = 400.
-            if (recIter.Recs[(int)RecCnt].WakuMode == 2 || recIter.Recs[(int)RecCnt].WakuMode == 1)
+            if (RecCnt != -1 && (recIter.Recs[(int)RecCnt].WakuMode == 2 || recIter.Recs[(int)RecCnt].WakuMode == 1))
                 {
                     qq = (e.X * (100 / double.Parse(comboBox1.Text)));
-                    q  = (e.X * (100 / double.Parse(comboBox1.Text)));
+                    q  = (e.Y * (100 / double.Parse(comboBox1.Text)));
                     CurrPoint.X = (int)qq;
                     CurrPoint.Y = (int)q;
                 }
@@ -205,13 +205,13 @@ namespace Checkmates
 
                             OyaNumber = recIter.Recs[(int)RecCnt].OyaNumber;
 
-                            // A width change rebuilds the cells of every grid parent, not only the
-                            // dragged one. RecCnt ends up pointing at the last parent processed,
-                            // and the WakuMode 8 record below uses that index and OyaNumber.
+                            // A width change rebuilds the cells of the dragged parent only. RecCnt
+                            // is reassigned from H5_DeleteChild, and the WakuMode 8 record below
+                            // uses that index and OyaNumber.
                             sListOYamaster.Clear();
                             for (i = 0; i < recIter.Recs.Count; i++)
                             {
-                                if (recIter.Recs[i].WakuMode == 1 || recIter.Recs[i].WakuMode == 2)
+                                if (recIter.Recs[i].WakuMode == 2 && recIter.Recs[i].OyaNumber == OyaNumber)
                                     sListOYamaster.Add(recIter.Recs[i].OyaNumber);
                             }
 
@@ -257,7 +257,7 @@ namespace Checkmates
                             sListOYamaster.Clear();
                             for (i = 0; i < recIter.Recs.Count; i++)
                             {
-                                if (recIter.Recs[i].WakuMode == 1 || recIter.Recs[i].WakuMode == 2)
+                                if (recIter.Recs[i].WakuMode == 1 && recIter.Recs[i].OyaNumber == OyaNumber)
                                     sListOYamaster.Add(recIter.Recs[i].OyaNumber);
                             }
 
@@ -398,7 +398,6 @@ namespace Checkmates
                             xsize = (e.X - OldPoint.X);
                             recIter.xResize(RecCnt, xsize, -1);
                             ysize = (e.Y - OldPoint.Y);
-                            recIter.xResize(RecCnt, xsize, -1);
                             recIter.yResize(RecCnt, ysize, -1);
                             OldPoint.X = e.X;
                             OldPoint.Y = e.Y;
@@ -411,7 +410,6 @@ namespace Checkmates
                             xsize = (e.X - OldPoint.X);
                             recIter.xResize(RecCnt, xsize, -1);
                             ysize = (e.Y - OldPoint.Y);
-                            recIter.xResize(RecCnt, xsize, -1);
                             recIter.yResize(RecCnt, ysize, -1);
 
                             OldPoint.X = e.X;
@@ -795,8 +793,8 @@ namespace Checkmates
                 }
             }
 
-            // The default step takes every column and every second row line. An empty or
-            // non-numeric interval box keeps these defaults.
+            // The default step takes every column and every second row line. An empty,
+            // non-numeric or non-positive interval box keeps these defaults.
             横数 = 1;
             縦数 = 2;
 
@@ -804,7 +802,7 @@ namespace Checkmates
             {
                 try
                 {
-                    横数 = int.Parse(textBox横間隔.Text);
+                    if (int.Parse(textBox横間隔.Text) > 0) 横数 = int.Parse(textBox横間隔.Text);
                 }
                 catch
                 {
@@ -816,7 +814,7 @@ namespace Checkmates
             {
                 try
                 {
-                    縦数 = int.Parse(textBox縦間隔.Text);
+                    if (int.Parse(textBox縦間隔.Text) > 0) 縦数 = int.Parse(textBox縦間隔.Text);
                 }
                 catch
                 {
