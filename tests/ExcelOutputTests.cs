@@ -50,7 +50,8 @@ namespace Checkmates.Tests
                 {
                     messages.Add((string)f.GetType().GetField("msgbox_text", Any)?.GetValue(f) ?? f.Text);
                     var buttons = f.GetType().GetField("buttons", Any)?.GetValue(f) as Button[];
-                    var button = buttons?.FirstOrDefault(b => b != null && (b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Abort));
+                    // Mono gives its Abort button the DialogResult Cancel, so that one is found by its text.
+                    var button = buttons?.FirstOrDefault(b => b != null && (b.DialogResult == DialogResult.OK || b.Text == "Abort"));
                     if (button != null) button.PerformClick(); else f.Close();
                 }
             };
@@ -66,6 +67,9 @@ namespace Checkmates.Tests
         }
 
         private string Out(string name) => Path.Combine(root, name);
+
+        // A path that no workbook can be saved to: a folder of that name is there.
+        private string Taken(string name) => Directory.CreateDirectory(Out(name)).FullName;
 
         // A uans result file under <root>/<year>/WorkOMR: header, then No,UserAnswer,CorrectAnswer,Points,EarnedPoints.
         private string Uans(string relative, params string[] lines)
@@ -126,6 +130,10 @@ namespace Checkmates.Tests
                 Assert.Equal(XLBorderStyleValues.None, ws.Cell("A3").Style.Border.LeftBorder);
             }
             Assert.Empty(messages);
+
+            // A save that fails (a folder holds the name) and is aborted is no success.
+            Assert.False(new DataReviewOutput().Output(Taken("review2.xlsx"), grid.Rows.Cast<DataGridViewRow>()));
+            Assert.Contains("保存する際に", Assert.Single(messages));
         }
 
         [Fact]
@@ -183,6 +191,9 @@ namespace Checkmates.Tests
                 Assert.Equal(XLBorderStyleValues.Thin, ws.Cell("O10").Style.Border.BottomBorder);
             }
             Assert.Empty(messages);
+
+            Assert.False(new OverallResultExcel().Output(Taken("overall2.xlsx"), overall));
+            Assert.Contains("保存する際に", Assert.Single(messages));
         }
 
         [Fact]
@@ -218,6 +229,11 @@ namespace Checkmates.Tests
                 Assert.Equal(new object[] { 10d, 2d }, new[] { "B17", "D17" }.Select(a => V(ws, a)));
             }
             Assert.Empty(messages);
+
+            // An aborted save stops the run: nothing more for the next student, and no success.
+            Taken(Path.Combine("personal2", "001.xlsx"));
+            Assert.False(new PersonalResultExcel().Output(Out("personal2"), overall));
+            Assert.Contains("保存する際に", Assert.Single(messages));
         }
 
         [Fact]
@@ -247,6 +263,9 @@ namespace Checkmates.Tests
                 Assert.Equal(new object[] { 1d, 2d, 1d }, new[] { "B19", "F19", "L19" }.Select(a => V(ws, a)));
             }
             Assert.Empty(messages);
+
+            Assert.False(new ScoreDistributionExcel().Output(Taken("dist2.xlsx"), overall, rows));
+            Assert.Contains("保存する際に", Assert.Single(messages));
         }
 
         [Fact]
@@ -272,6 +291,9 @@ namespace Checkmates.Tests
                 Assert.Equal(0d, V(wb.Worksheet("国語"), "C4"));
             }
             Assert.Empty(messages);
+
+            Assert.False(new SelectionRateByQuestionExcel().Output(Taken("rate2.xlsx"), new OverallResult(), rows));
+            Assert.Contains("保存する際に", Assert.Single(messages));
         }
 
         [Fact]

@@ -103,7 +103,10 @@ namespace Checkmates.Output.Excel
 
 			// 選択セルを設定
 			_xlRange[1, 2].Select();
-			ExcelSaveAs(fileName);
+			if (!ExcelSaveAs(fileName))
+			{
+				return false;
+			}
 			ExcelClose();
 			return true;
 		}

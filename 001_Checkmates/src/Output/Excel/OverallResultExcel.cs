@@ -165,7 +165,7 @@ namespace Checkmates.Output.Excel
 
 			_xlRange[1, 3].Select();
 
-			ExcelSaveAs(fileName);
+			if (!ExcelSaveAs(fileName)) return false;
 			ExcelClose();
 
 			return true;

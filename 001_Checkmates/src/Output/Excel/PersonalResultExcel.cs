@@ -50,7 +50,7 @@ namespace Checkmates.Output.Excel
 
                 // The file name is the student ID, so two students with the same ID overwrite each
                 // other's workbook.
-                ExcelSaveAs(folderName + "\\" + personalResult.ID + ".xlsx");
+                if (!ExcelSaveAs(folderName + "\\" + personalResult.ID + ".xlsx")) return false;
             }
 
             System.Windows.Forms.Application.DoEvents();

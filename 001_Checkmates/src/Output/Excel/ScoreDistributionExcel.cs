@@ -12,7 +12,7 @@ namespace Checkmates.Output.Excel
     {
         /// <summary>
         /// Fills a 22x12 grid in memory and writes it to the template's first sheet in one Range
-        /// assignment; returns false if the template cannot be opened or the write fails.
+        /// assignment; returns false if the template cannot be opened, the write fails or the save is aborted.
         /// </summary>
         public bool Output(string fileName, OverallResult overallResult, EnumerableRowCollection<DataRow> dataRows)
         {
@@ -159,7 +159,10 @@ namespace Checkmates.Output.Excel
             // Leaves C1 selected in the saved workbook.
             _xlRange[1, 3].Select();
 
-            ExcelSaveAs(fileName);
+            if (!ExcelSaveAs(fileName))
+            {
+                return false;
+            }
             ExcelClose();
 
             return true;

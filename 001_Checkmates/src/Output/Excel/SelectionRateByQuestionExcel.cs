@@ -110,7 +110,10 @@ namespace Checkmates.Output.Excel
             _xlRange[1, 3].Select();
 
             //指定されたファイル名で保存する
-            ExcelSaveAs(fileName);
+            if (!ExcelSaveAs(fileName))
+            {
+                return false;
+            }
 
             //Excel終了処理
             ExcelClose();
