@@ -166,6 +166,14 @@ namespace Checkmates.Tests
                 Assert.True(frm.RunJob(job));
                 Assert.Equal("問2=,40,20", DatItems(job, "a")[3]);
 
+                // 「=」の後が空の.ans行はフォーマットエラーとして知らせる
+                var messages = new List<string>();
+                File.WriteAllText(Path.Combine(root, "S1_a.ans"), "番号1=\r\n", Sjis);
+                File.Delete(Path.Combine(job, "b.dat"));
+                using (CloseMessageBoxes(messages))
+                    Assert.False(frm.RunJob(job));
+                Assert.Equal(new[] { "エラー" }, messages);
+
                 File.Delete(Path.Combine(root, "FIELD_S1.ini"));
                 File.Delete(Path.Combine(job, "b.dat"));
                 Assert.False(frm.RunJob(job));

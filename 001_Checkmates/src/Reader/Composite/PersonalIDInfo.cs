@@ -67,7 +67,7 @@ namespace Checkmates.Reader.Composite
             for (int i = 0; i < (answerList?.Length ?? 0); i++)
             {
                 var cs = answerList[i].Split('=');
-                if (cs == null || cs.Length != 2)
+                if (cs == null || cs.Length != 2 || cs[1] == "")
                 {
                     MessageBox.Show($"ansファイルのフォーマットが合っていません。\n処理を継続できません。",
                         "エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -107,7 +107,7 @@ namespace Checkmates.Reader.Composite
                     case "対象外(無視)":
                         break;
                     default:
-                        MessageBox.Show($"ansファイルに規定外のデータ{omrAnswerList[i]}を要求されました。\n処理を継続できません。",
+                        MessageBox.Show($"ansファイルに規定外のデータ{cs[3]}を要求されました。\n処理を継続できません。",
                             "エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return false;
                 }
