@@ -185,5 +185,20 @@ namespace Checkmates.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        [Fact]
+        public void ConfigIni_ReadsNumberedEntriesInNumericOrder()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "[S1]" }.Concat(Enumerable.Range(1, 11).Select(k => $"BLOCK{k}={k}")), Sjis);
+            try
+            {
+                Assert.Equal(Enumerable.Range(1, 11), new Checkmates.Reader.File.OcrConfigIniFile().GetOcrConfigIni(file).Blocks);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

@@ -78,9 +78,8 @@ namespace Checkmates.Reader.File
         {
             var re = new List<int>();
 
-            // Sorted as whole strings, so key10 comes before key2, unlike the numeric order used
-            // above.
-            foreach (var data in _datas.Where(w => w.StartsWith(name)).OrderBy(o => o))
+            // Ordered by the digits in the key, read as a number, as above, so key10 follows key2.
+            foreach (var data in _datas.Where(w => w.StartsWith(name)).OrderBy(o => int.Parse(Regex.Replace(o.Split('=')[0], "[^0-9]", ""))))
             {
                 var ds = data.Split('=');
                 // Each entry must hold exactly one '='.
