@@ -231,9 +231,8 @@ namespace Checkmates
             while (t行番号 < dataGridView1.Rows.Count)
             {
                 // Deviation value = (total - mean) / SD * 10 + 50; e.g. mean 300, SD 20, total 320
-                // gives 60.00. If all totals are equal the SD is 0 and the result is NaN or
-                // infinity.
-                t送z = ((double.Parse(dataGridView1[8, t行番号].Value.ToString()) - t送x) / t送s) * 10 + 50;
+                // gives 60.00. If all totals are equal the SD is 0 and every value is 50.
+                t送z = t送s == 0 ? 50 : ((double.Parse(dataGridView1[8, t行番号].Value.ToString()) - t送x) / t送s) * 10 + 50;
                 dataGridView1[9, t行番号].Value = t送z.ToString("0.00");
                 t行番号++;
             }

@@ -79,6 +79,7 @@ namespace Checkmates.Output.Excel
 				xlRangePaste.Value = array;
 
 				// 罫線の描き方
+				ReleaseComObject(xlRangePaste);
 				xlRangePaste = _xlSheet.Range[_xlRange[4, 1], _xlRange[array.GetLength(0), array.GetLength(1)]];
 				xlRangePaste.Borders[MsExcel.XlBordersIndex.xlEdgeLeft].LineStyle = MsExcel.XlLineStyle.xlContinuous;
 				xlRangePaste.Borders[MsExcel.XlBordersIndex.xlEdgeRight].LineStyle = MsExcel.XlLineStyle.xlContinuous;

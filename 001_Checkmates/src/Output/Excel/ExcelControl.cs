@@ -257,6 +257,7 @@ namespace Checkmates.Output.Excel
             {
                 // The book is closed without saving. Any unsaved changes are dropped here.
                 _xlBook.Close(false);
+                ReleaseComObject(_xlBook);
                 _xlBook = null;
             }
 

@@ -138,6 +138,7 @@ namespace Checkmates.Output.Excel
 				range.Value = valuesToInput;
 
 				// collect borders
+				ReleaseComObject(range);
 				range = _xlSheet.Range[_xlRange[8, 1], _xlRange[valuesToInput.GetLength(0), valuesToInput.GetLength(1)]];
 				range.Borders[XlBordersIndex.xlEdgeLeft].LineStyle = XlLineStyle.xlContinuous;
 				range.Borders[XlBordersIndex.xlEdgeRight].LineStyle = XlLineStyle.xlContinuous;

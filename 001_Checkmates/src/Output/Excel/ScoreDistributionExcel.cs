@@ -149,6 +149,7 @@ namespace Checkmates.Output.Excel
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message + "\n" + ex.StackTrace, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                ExcelClose();
                 return false;
             }
             finally

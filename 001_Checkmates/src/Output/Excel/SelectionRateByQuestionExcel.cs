@@ -84,6 +84,7 @@ namespace Checkmates.Output.Excel
                     catch (System.Exception ex)
                     {
                         MessageBox.Show(ex.Message + "\n" + ex.StackTrace, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        ExcelClose();
                         return false;
                     }
                     finally
