@@ -169,6 +169,9 @@ namespace Checkmates.Tests
                 Assert.Null(V(wb.Worksheet("数学"), "A7"));
             }
             Assert.Empty(messages);
+
+            Assert.False(new IdentifyIndexExcel().Output(Taken("identify2.xlsx"), overall, Rows("教科,受験番号,UansFile", rows.ToArray())));
+            Assert.Contains("保存する際に", Assert.Single(messages));
         }
 
         [Fact]

@@ -92,6 +92,7 @@ namespace Checkmates.Output.Excel
                         _range.Value = values;
 
                         // 明細に格子罫線を引く
+                        ReleaseComObject(_range);
                         _range = _xlSheet.Range[_xlRange[6, 1], _xlRange[values.GetLength(0), values.GetLength(1)]];
                         // 明細の格子線
                         _range.Borders[Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
@@ -103,12 +104,13 @@ namespace Checkmates.Output.Excel
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message + "\n" + ex.StackTrace, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        ExcelClose();
                         return false;
                     }
                     finally
                     {
-                        // The last Range taken from _xlSheet.Range is released here. Ranges
-                        // replaced earlier, and the Borders objects, are left for GC.Collect in
+                        // The last Range taken from _xlSheet.Range is released here, the one it
+                        // replaced before it. The Borders objects are left for GC.Collect in
                         // ExcelClose.
                         ReleaseComObject(_range);
                     }
@@ -122,7 +124,10 @@ namespace Checkmates.Output.Excel
             _xlRange[1, 3].Select();
 
             // ファイル保存
-            ExcelSaveAs(fileName);
+            if (!ExcelSaveAs(fileName))
+            {
+                return false;
+            }
 
             // エクセルを閉じる
             ExcelClose();
