@@ -138,6 +138,7 @@ namespace Checkmates.Output.Excel
 				range.Value = valuesToInput;
 
 				// collect borders
+				ReleaseComObject(range);
 				range = _xlSheet.Range[_xlRange[8, 1], _xlRange[valuesToInput.GetLength(0), valuesToInput.GetLength(1)]];
 				range.Borders[XlBordersIndex.xlEdgeLeft].LineStyle = XlLineStyle.xlContinuous;
 				range.Borders[XlBordersIndex.xlEdgeRight].LineStyle = XlLineStyle.xlContinuous;
@@ -165,7 +166,7 @@ namespace Checkmates.Output.Excel
 
 			_xlRange[1, 3].Select();
 
-			ExcelSaveAs(fileName);
+			if (!ExcelSaveAs(fileName)) return false;
 			ExcelClose();
 
 			return true;

@@ -84,6 +84,7 @@ namespace Checkmates.Output.Excel
                     catch (System.Exception ex)
                     {
                         MessageBox.Show(ex.Message + "\n" + ex.StackTrace, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        ExcelClose();
                         return false;
                     }
                     finally
@@ -110,7 +111,10 @@ namespace Checkmates.Output.Excel
             _xlRange[1, 3].Select();
 
             //指定されたファイル名で保存する
-            ExcelSaveAs(fileName);
+            if (!ExcelSaveAs(fileName))
+            {
+                return false;
+            }
 
             //Excel終了処理
             ExcelClose();
