@@ -165,7 +165,7 @@ namespace Checkmates.Tests
 
                 // タイトルのフィールド名称 cell offers the FIELD_ names (the '=' split slip threw here)
                 Get<CheckBox>(f2, "checkBoxEDIT").Checked = true;
-                onDialog = d => { ((FieldInput)d).comboBox1.SelectedItem = "氏名"; };
+                onDialog = d => { ((FieldInput)d).comboBox1.SelectedItem = "氏名"; Call(d, "button9_Click", null, EventArgs.Empty); };
                 Call(f2, "dataGridViewTITLE_CellClick", null, new DataGridViewCellEventArgs(5, 0));
                 Assert.Equal("氏名", Get<DataGridView>(f2, "dataGridViewTITLE")[5, 0].Value);
             }
@@ -234,6 +234,177 @@ namespace Checkmates.Tests
             finally { f.Close(); }
             Assert.Equal(new[] { "帳票を選択して下さい。" }, messages);
             Assert.Empty(Directory.GetFileSystemEntries(root));
+        }
+
+        // 新規帳票を登録して編集モード、等倍表示にする
+        private static 帳票定義処理 NewSheet(string name)
+        {
+            var f = Open();
+            Get<TextBox>(f, "textBox帳票").Text = name;
+            Call(f, "button4_Click", null, EventArgs.Empty);
+            Get<CheckBox>(f, "checkBoxEDIT").Checked = true;
+            Get<ComboBox>(f, "comboBox1").SelectedItem = "100";
+            return f;
+        }
+
+        // 右クリック位置に、選択中のフィールドで読み取り範囲枠を追加
+        private static void AddFrame(帳票定義処理 f, int x, int y)
+        {
+            Call(f, "pictureBox1_MouseDown", Get<PictureBox>(f, "pictureBox1"), Mouse(MouseButtons.Right, x, y));
+            Call(f, "読み取り範囲枠の追加AToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
+        // 保存のチェックを通す項目を入れて「セット」
+        private static void Save(帳票定義処理 f)
+        {
+            Get<Label>(f, "labelJpgFileName").Text = "sheet.jpg";
+            for (int i = 1; i <= 4; i++)
+            {
+                Get<TextBox>(f, "識別行" + i).Text = i.ToString();
+                Get<TextBox>(f, "識別列" + i).Text = i.ToString();
+            }
+            Call(f, "button6_Click", null, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void Save_AddsSheetToItsOwnIndexSection_Once()
+        {
+            File.WriteAllText(Path.Combine(root, "OMR.ini"), "[OMR]\r\nDATA1=既存\r\n[他]\r\nDATA=x\r\n", Sjis);
+            File.WriteAllText(Path.Combine(root, "OCR.ini"), "[OCR]\r\nDATA1=既存\r\n[他]\r\nDATA=x\r\n", Sjis);
+            var f = NewSheet("S");
+            try { Save(f); Save(f); }
+            finally { f.Close(); }
+            Assert.Equal(new[] { "[OMR]", "DATA1=既存", "DATA2=S", "[他]", "DATA=x" }, File.ReadAllLines(Path.Combine(root, "OMR.ini"), Sjis));
+            Assert.Equal(new[] { "[OCR]", "DATA1=既存", "DATA2=S", "[他]", "DATA=x" }, File.ReadAllLines(Path.Combine(root, "OCR.ini"), Sjis));
+        }
+
+        [Fact]
+        public void Save_WritesFieldWithoutOcrSetting()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("氏名", "設定", "1桁数字0-9:::", null);
+                Save(f);
+            }
+            finally { f.Close(); }
+            Assert.Equal(new[] { "フィールド1=氏名,1桁数字0-9:::," }, File.ReadAllLines(Path.Combine(root, "FIELD_S.ini"), Sjis));
+        }
+
+        [Fact]
+        public void Load_SheetWithBoxListButNoImage()
+        {
+            File.WriteAllText(Path.Combine(root, "OMR.ini"), "[OMR]\r\nDATA1=S\r\n", Sjis);
+            File.WriteAllText(Path.Combine(root, "OMR_S.ini"), "[S]\r\nOMRCFG=S.cfg\r\nBOX1=10,20,30,40\r\n", Sjis);
+            var f = Open();
+            try
+            {
+                Get<ComboBox>(f, "comboBoxOMR").SelectedItem = "S";
+                Assert.Equal(Path.Combine(root, "S.cfg"), Get<Label>(f, "labelOMR").Text);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void FiveHFrame_WithZeroRowStep_GetsCells()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                Get<RadioButton>(f, "radioButton5H").Checked = true;
+                Get<PictureBox>(f, "pictureBox1").Refresh();      // Paint lays out the 5H grid lines
+                Get<TextBox>(f, "textBox縦間隔").Text = "0";
+                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("番号");
+                DefineField(f, 0);
+                AddFrame(f, 400, 400);
+                Assert.NotEmpty(Rects(f, 30));
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void AddFrame_WithBadWidth_LeavesTheFirstFrameAlone()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                var fields = Get<DataGridView>(f, "dataGridViewフィールド");
+                fields.Rows.Add("氏名");
+                DefineField(f, 0);
+                fields.Rows.Add("番号");
+                DefineField(f, 1);
+                fields.CurrentCell = fields[0, 0];
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                AddFrame(f, 300, 300);
+                fields.CurrentCell = fields[0, 1];
+                Get<TextBox>(f, "textBox幅").Text = "4l";
+                AddFrame(f, 600, 600);
+                Assert.Equal("氏名", Get<RecObjIterator>(f, "recIter").Recs.Single().フィールド名称);
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void DeletingOcrZone_KeepsEachFrameWithItsCells()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                Get<PictureBox>(f, "pictureBox1").Refresh();
+                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("番号");
+                DefineField(f, 0);
+                AddFrame(f, 400, 400);
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                AddFrame(f, 1000, 300);
+                Call(f, "pictureBox1_MouseDown", Get<PictureBox>(f, "pictureBox1"), Mouse(MouseButtons.Right, 1010, 310));
+                Call(f, "削除DToolStripMenuItem_Click", null, EventArgs.Empty);
+                var recs = Get<RecObjIterator>(f, "recIter").Recs;
+                Assert.DoesNotContain(recs, r => r.WakuMode == 5);
+                Assert.Single(recs.Select(r => r.OyaNumber).Distinct());
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void DeletingOcrZone_OnNewSheet_KeepsFrameGroupsApart()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                Get<PictureBox>(f, "pictureBox1").Refresh();
+                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("番号");
+                DefineField(f, 0);
+                AddFrame(f, 400, 400);
+                AddFrame(f, 400, 900);
+                var recs = Get<RecObjIterator>(f, "recIter").Recs;
+                var cells = recs.Where(r => r.WakuMode == 20).GroupBy(r => r.OyaNumber).Select(g => g.Count()).ToList();
+                Assert.Equal(2, cells.Count);
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                AddFrame(f, 1000, 300);
+                Call(f, "pictureBox1_MouseDown", Get<PictureBox>(f, "pictureBox1"), Mouse(MouseButtons.Right, 1010, 310));
+                Call(f, "削除DToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(cells, recs.Where(r => r.WakuMode == 20).GroupBy(r => r.OyaNumber).Select(g => g.Count()));
+            }
+            finally { f.Close(); }
+        }
+
+        [Fact]
+        public void FieldChoice_ClosedWithoutOk_IsNotTaken()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                File.WriteAllText(Path.Combine(root, "FIELD_S.ini"), "フィールド1=氏名,a:b:c,d:e:f\r\nフィールド2=番号,a:b:c,d:e:f\r\n", Sjis);
+                var fields = Get<DataGridView>(f, "dataGridViewフィールド");
+                fields.Rows.Add("氏名", "設定", "a:b:c", "d:e:f");
+                fields.CurrentCell = fields[0, 0];
+                Get<RadioButton>(f, "radioButtonOCR").Checked = true;
+                AddFrame(f, 300, 300);
+                onDialog = d => { ((FieldInput)d).comboBox1.SelectedItem = "番号"; };   // then the title-bar close
+                Call(f, "dataGridViewTITLE_CellClick", null, new DataGridViewCellEventArgs(5, 0));
+                Assert.Equal("氏名", Get<DataGridView>(f, "dataGridViewTITLE")[5, 0].Value);
+            }
+            finally { f.Close(); }
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Checkmates
 
         private void button1_Click(object sender, EventArgs e)
         {
-            // An empty comboBox1.Text is how the caller tells Cancel from OK.
+            // Cancel (like the title-bar close) leaves DialogResult other than OK; the text is cleared too.
             comboBox1.Text = "";
             Close();
         }
@@ -32,6 +32,7 @@ namespace Checkmates
         private void button9_Click(object sender, EventArgs e)
         {
             // OK keeps the selection; DropDownList limits the text to items the caller loads.
+            DialogResult = DialogResult.OK;
             Close();
         }
 

@@ -125,6 +125,9 @@ namespace Checkmates
                 }
                 catch { }
             }
+            // A step below 1 would never move on, so it keeps the default too.
+            if (LineFeed_H < 1) LineFeed_H = 1;
+            if (LineFeed_V < 1) LineFeed_V = 2;
 
             // Only Mode 0 rebuilds l1/l2. MouseUp later reads them to regenerate every parent
             // group when a grid is moved, so any other mode keeps the lists from the previous
@@ -734,8 +737,9 @@ namespace Checkmates
             wx = wx * wo;
             wy = wy * wo;
 
-            // A target below 32 px in either direction stops here, before the image is replaced.
-            if (wx < 32 || wy < 32) return;
+            // A target below 32 px in either direction stops here, before the image is replaced;
+            // the box is shown again unscaled.
+            if (wx < 32 || wy < 32) { pictureBox1.Enabled = true; pictureBox1.Visible = true; return; }
 
             Bitmap wc = new Bitmap((System.Drawing.Image)this.pictureBox1.Image, (int)wx, (int)wy);
 
@@ -847,7 +851,7 @@ namespace Checkmates
             Magenta.Width = (float)int.Parse(textBoxWaku3.Text);
 
 
-            long wFieldNumber = 0;
+            long wFieldNumber = -1;
             recIter.拡大率 = int.Parse(comboBox1.Text);
             try
             {
@@ -990,7 +994,7 @@ namespace Checkmates
             //生成した最新のレコードを選択したことにする  
             RecCnt = wFieldNumber;
 
-            if (dataGridViewフィールド.CurrentCell.Value != null)
+            if (RecCnt != -1 && dataGridViewフィールド.CurrentCell.Value != null)
             {
                 recIter.Recs[(int)RecCnt].フィールド名称 = dataGridViewフィールド.CurrentCell.Value.ToString();
             }
@@ -1173,9 +1177,7 @@ namespace Checkmates
                         wLastID = 1;
                         for (int k = 0; k < recIter.Recs.Count; k++)
                         {
-                            // Here WakuMode 8 also counts as a parent, and only 20 and 30 are
-                            // renumbered as children.
-                            if (recIter.Recs[k].WakuMode == 1 || recIter.Recs[k].WakuMode == 2 || recIter.Recs[k].WakuMode == 5 || recIter.Recs[k].WakuMode == 8)
+                            if (recIter.Recs[k].WakuMode == 1 || recIter.Recs[k].WakuMode == 2 || recIter.Recs[k].WakuMode == 5)
                             {
                                 wOyaID = recIter.Recs[k].OyaNumber;
 
@@ -1185,7 +1187,7 @@ namespace Checkmates
                                 {
                                     if (wOyaID == recIter.Recs[l].OyaNumber)
                                     {
-                                        if (recIter.Recs[l].WakuMode == 20 || recIter.Recs[l].WakuMode == 30)
+                                        if (recIter.Recs[l].WakuMode == 20 || recIter.Recs[l].WakuMode == 30 || recIter.Recs[l].WakuMode == 8)
                                         {
                                             recIter.Recs[l].ChildCount = g;
                                             recIter.Recs[l].OyaNumber = wLastID;

@@ -123,15 +123,15 @@ namespace Checkmates
 			if( DataFlg == 0 )
 			{
 				// DataCnt still 1 means no DATA line was seen, so the [OMR] header is written
-				// first; the new entry is appended at the end of the file, after any later
-				// sections.
-				if( DataCnt == 1 )
+				// first unless it is already there; the new entry goes where the scan stopped,
+				// before any later section.
+				if( DataCnt == 1 && listBox5.Items.IndexOf("[OMR]") == -1 )
 				{
-					listBox5.Items.Add("[OMR]");
+					listBox5.Items.Insert(i++, "[OMR]");
 				}
 				// Numbering continues from the count: with DATA1 and DATA2 present, the new sheet
 				// becomes DATA3. A sheet already listed is not added again.
-				listBox5.Items.Add("DATA" + DataCnt  + "=" + comboBoxOMR.Text);
+				listBox5.Items.Insert(i, "DATA" + DataCnt  + "=" + comboBoxOMR.Text);
 			}
 
 			//リストボックスの値をファイル出力する
@@ -185,11 +185,11 @@ namespace Checkmates
 			}
 			if( DataFlg == 0 )
 			{
-				if( DataCnt == 1 )
+				if( DataCnt == 1 && listBox5.Items.IndexOf("[OCR]") == -1 )
 				{
-					listBox5.Items.Add("[OCR]");
+					listBox5.Items.Insert(i++, "[OCR]");
 				}
-				listBox5.Items.Add("DATA" + DataCnt  + "=" + comboBoxOMR.Text);
+				listBox5.Items.Insert(i, "DATA" + DataCnt  + "=" + comboBoxOMR.Text);
 			}
 
 			//リストボックスの値をファイル出力する
@@ -471,7 +471,7 @@ namespace Checkmates
 					continue;
 				}
 				else
-					sw2.WriteLine("フィールド" + j2 + "=" + dataGridViewフィールド[0,i].Value.ToString() + "," + dataGridViewフィールド[2,i].Value.ToString() + "," + dataGridViewフィールド[3,i].Value.ToString());
+					sw2.WriteLine("フィールド" + j2 + "=" + dataGridViewフィールド[0,i].Value + "," + dataGridViewフィールド[2,i].Value.ToString() + "," + dataGridViewフィールド[3,i].Value);
 			}
 			sw2.Close();
 			//OMRini
@@ -614,10 +614,11 @@ namespace Checkmates
 			dataGridViewOMR.Rows.Clear();
 			dataGridViewSeisa.Rows.Clear();
 
-			// -1 and 0 reset the counters to their no-frame state for the next definition.
+			// -1 and 1 reset the counters to their no-frame state for the next definition (parent
+			// numbers start at 1, as when a sheet is loaded).
 			RecCnt = -1;
 			OyaNumber = -1;
-			SeqOyaNumber = 0;
+			SeqOyaNumber = 1;
 		}
 
 		/// <summary>

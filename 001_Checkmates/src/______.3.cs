@@ -286,8 +286,8 @@ namespace Checkmates
 
                 // The RecCount shown here is taken from recIter.Recs by the same position i as the
                 // BOX entry, not from a record created for it, so it pairs with whatever record
-                // sits at that index.
-                dataGridViewSeisa.Rows.Add(ocrline1.ToString("0000"), j1.ToString(), j2.ToString(), Dats[2], Dats[3], recIter.Recs[i].RecCount.ToString());
+                // sits at that index, or stays empty when there is none (Data_Set rebuilds the rows).
+                dataGridViewSeisa.Rows.Add(ocrline1.ToString("0000"), j1.ToString(), j2.ToString(), Dats[2], Dats[3], i < recIter.Recs.Count ? recIter.Recs[i].RecCount.ToString() : "");
             }
 
             //　帳票リード設定の表示
@@ -459,7 +459,7 @@ namespace Checkmates
             dataGridViewフィールド.Rows.Clear();
             RecCnt = -1;
             OyaNumber = -1;
-            SeqOyaNumber = 0;
+            SeqOyaNumber = 1;
 
             //識別
             識別行1.Text = "";
@@ -527,7 +527,7 @@ namespace Checkmates
 
             textBox高さ.Text = "28";
             textBox幅.Text = "41";
-            SeqOyaNumber = 0;
+            SeqOyaNumber = 1;
             OyaNumber = -1;
         }
 
@@ -550,7 +550,7 @@ namespace Checkmates
 
             textBox高さ.Text = "33";
             textBox幅.Text = "50";
-            SeqOyaNumber = 0;
+            SeqOyaNumber = 1;
             OyaNumber = -1;
         }
 

@@ -119,8 +119,8 @@ namespace Checkmates {
                 cells = retLst[i].ToString().Split(',');
                 form1.comboBox1.Items.Add(cells[0]);
             }
-            form1.ShowDialog();
-            if ((form1.comboBox1.Text != "")) {
+            if (((form1.ShowDialog() == System.Windows.Forms.DialogResult.OK) 
+                        && (form1.comboBox1.Text != ""))) {
                 // Column 6 holds the index into recIter.Recs. The record and the visible column 5
                 // are updated together.
                 this.recIter.Recs[int.Parse(this.dataGridViewTITLE[6, e.RowIndex].Value.ToString())].フィールド名称 = form1.comboBox1.Text;
@@ -165,13 +165,13 @@ namespace Checkmates {
         }
         
         private void dataGridViewOMR_EnabledChanged(object sender, EventArgs e) {
-            ScrollBar h_scrollBar = this.GetScroll(true, this);
-            ScrollBar v_scrollBar = this.GetScroll(false, this);
+            ScrollBar h_scrollBar = this.GetScroll(true, this.dataGridViewOMR);
+            ScrollBar v_scrollBar = this.GetScroll(false, this.dataGridViewOMR);
             if ((h_scrollBar != null)) {
-                h_scrollBar.Enabled = this.Enabled;
+                h_scrollBar.Enabled = this.dataGridViewOMR.Enabled;
             }
             if ((v_scrollBar != null)) {
-                v_scrollBar.Enabled = this.Enabled;
+                v_scrollBar.Enabled = this.dataGridViewOMR.Enabled;
             }
         }
         
