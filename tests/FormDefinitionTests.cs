@@ -406,5 +406,20 @@ namespace Checkmates.Tests
             }
             finally { f.Close(); }
         }
+
+        [Fact]
+        public void DeletingTheNewFieldLine_KeepsTheFields()
+        {
+            var f = NewSheet("S");
+            try
+            {
+                var fields = Get<DataGridView>(f, "dataGridViewフィールド");
+                fields.Rows.Add("氏名");
+                fields.CurrentCell = fields[0, 1];      // the grid's new-entry line
+                Call(f, "削除DToolStripMenuItem1_Click", null, EventArgs.Empty);
+                Assert.Equal("氏名", fields[0, 0].Value);
+            }
+            finally { f.Close(); }
+        }
     }
 }

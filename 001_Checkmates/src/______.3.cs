@@ -1025,7 +1025,8 @@ namespace Checkmates
         private void 削除DToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             // Removes the current field row; this requires a current row, because CurrentRow is
-            // null when the grid has none.
+            // null when the grid has none. The new-entry line cannot be removed.
+            if (this.dataGridViewフィールド.CurrentRow.IsNewRow) return;
             this.dataGridViewフィールド.Rows.RemoveAt(this.dataGridViewフィールド.CurrentRow.Index);
         }
     }
