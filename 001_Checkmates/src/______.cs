@@ -802,7 +802,7 @@ namespace Checkmates
             {
                 try
                 {
-                    if (int.Parse(textBox横間隔.Text) > 0) 横数 = int.Parse(textBox横間隔.Text);
+                    横数 = int.Parse(textBox横間隔.Text);
                 }
                 catch
                 {
@@ -814,13 +814,16 @@ namespace Checkmates
             {
                 try
                 {
-                    if (int.Parse(textBox縦間隔.Text) > 0) 縦数 = int.Parse(textBox縦間隔.Text);
+                    縦数 = int.Parse(textBox縦間隔.Text);
                 }
                 catch
                 {
 
                 }
             }
+            // A step below 1 would never move on, so it keeps the default too.
+            if (横数 < 1) 横数 = 1;
+            if (縦数 < 1) 縦数 = 2;
 
             if (Mode == 0)
             {
