@@ -137,6 +137,33 @@ namespace Checkmates.Tests
             Assert.Empty(messages);
         }
 
+        [Fact]
+        public void Layer_RefreshesOnTheControlsThread_OnlyForTheFolderItShows()
+        {
+            var (a, b) = (Path.Combine(root, "a"), Path.Combine(root, "b"));
+            Directory.CreateDirectory(a);
+            Directory.CreateDirectory(b);
+            var threads = new List<int>();
+            using (var control = new Control())
+            {
+                control.CreateControl();
+                var layer = Activator.CreateInstance(typeof(MainMenu).Assembly.GetType("Checkmates.Navigator.Core.LvTop"), Any, null, new object[] { a, control }, null);
+                layer.GetType().GetEvent("EvChanged", Any).GetAddMethod(true).Invoke(layer, new object[] { new EventHandler<GeneralClass.GenericEventArgs<string>>((s, e) => { lock (threads) threads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId); }) });
+
+                Directory.CreateDirectory(Path.Combine(a, "x"));
+                WaitFor(() => false, 3);
+                lock (threads) Assert.NotEmpty(threads);
+                lock (threads) Assert.All(threads, t => Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, t));
+
+                // Moved to another folder, it no longer refreshes for the first one
+                layer.GetType().GetProperty("LayerPosition").SetValue(layer, b);
+                lock (threads) threads.Clear();
+                Directory.CreateDirectory(Path.Combine(a, "y"));
+                WaitFor(() => false, 3);
+                lock (threads) Assert.Empty(threads);
+            }
+        }
+
         // A white sheet with skew marks, timing marks, the red logo and the given dark cells (as in
         // ImageReadTests), drawn with System.Drawing.
         private static void Sheet(string file, params (int row, int col)[] filled)

@@ -176,6 +176,17 @@ namespace Checkmates.Tests
         }
 
         [Fact]
+        public void Load_WithRootPathThatCannotBeMade_StillOpens()
+        {
+            File.WriteAllText(Path.Combine(tmp, "file"), "");
+            var bad = Path.Combine(tmp, "file", "root");
+            File.WriteAllText(Path.Combine(root, "system.ini"), "ROOTPATH=" + bad + "\r\nFOUR_DIGIT_YEAR=2020\r\n", Sjis);
+            Start(root);
+            Assert.Equal(bad, Get<Label>(menu, "labelRoot").Text);
+            Assert.StartsWith("Ver 1.5", Get<ToolStripStatusLabel>(menu, "tsslVersion").Text);
+        }
+
+        [Fact]
         public void SwitchToExistingFolder_ReadsNewRoot_AlsoAfterRestart()
         {
             var a = Directory.CreateDirectory(Path.Combine(tmp, "a")).FullName;
@@ -257,6 +268,14 @@ namespace Checkmates.Tests
 
             File.WriteAllText(f, "帳票,数学,1,2,3,4,5,6,7,8\r\n", new UTF8Encoding(true));
             Assert.Equal("帳票,数学,1,2,3,4,5,6,7,8", FileReader.OneStepRead(f, null));
+        }
+
+        [Fact]
+        public void SubjectTable_ReadsCodesAndNamesOfCrLfIni()
+        {
+            File.WriteAllText(Path.Combine(root, "system.ini"), "FOUR_DIGIT_YEAR=2025\r\n[科目]\r\n科目数=2\r\n1=7,国語\r\n2=8,数学\r\n", Sjis);
+            Assert.Equal("国語", Common.Sub46.GetName("007"));
+            Assert.Equal(8, Common.Sub46.GetCode("数学"));
         }
 
         [Fact]

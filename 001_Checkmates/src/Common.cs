@@ -972,7 +972,7 @@ namespace Checkmates
                 string f = System.IO.File.ReadAllText(System.IO.Path.Combine(Common.RootPath, "system.ini"), Encoding.GetEncoding("shift-jis"));
                 // The line after the section header holds the entry count as key=count. The
                 // entries follow in order, one per line.
-                string[] lines = f.Substring(f.IndexOf("[科目]")).Split('\n');
+                string[] lines = f.Substring(f.IndexOf("[科目]")).Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
                 // Both dictionaries are cleared together so they always stay mirror images of each
                 // other.

@@ -123,8 +123,8 @@ namespace Checkmates
             }
             else if (chk > this.tkbShikii.Maximum)
             {
-                // Out-of-range input is clamped, e.g. 20 becomes 15. ValueChanged then writes the
-                // clamped value back into the text box.
+                // Out-of-range input is clamped, e.g. 20 becomes 15. The clamped value is written
+                // back into the text box below, also when the slider already held it.
                 this.tkbShikii.Value = this.tkbShikii.Maximum;
             }
             else if (chk < this.tkbShikii.Minimum)
@@ -135,6 +135,7 @@ namespace Checkmates
             {
                 this.tkbShikii.Value = chk;
             }
+            this.txtShikii.Text = this.tkbShikii.Value.ToString();
         }
 
         /// <summary>
@@ -167,6 +168,7 @@ namespace Checkmates
             {
                 this.tkbDefShikii.Value = chk;
             }
+            this.txtDefShikii.Text = this.tkbDefShikii.Value.ToString();
         }
 
         /// <summary>

@@ -504,20 +504,23 @@ namespace Checkmates
             }
             labelRoot.Text = Common.RootPath;
             // The root folder is created only when the path is set. A failure to create it is
-            // ignored, and the screens opened later are the first to meet a missing folder.
+            // shown, and the screens opened later are the first to meet a missing folder.
             if (Common.RootPath != "")
             {
                 try
                 {
                     Directory.CreateDirectory(Common.RootPath);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Common.MessageBoxEx(ex, Common.RootPath);
+                }
             }
             // 日本語での採点の場合、OMR.iniが無いため作成する
             string omrIni = Common.RootPath + @"\OMR.ini";
-            // Creates OMR.ini as an empty file only if it does not exist. An existing file is
-            // never touched.
-            if (!File.Exists(omrIni))
+            // Creates OMR.ini as an empty file only if it does not exist and the root folder does.
+            // An existing file is never touched.
+            if (!File.Exists(omrIni) && Directory.Exists(Common.RootPath))
             {
                 StreamWriter oiw = new StreamWriter(omrIni, false, Encoding.Default);
                 oiw.Close();
@@ -766,7 +769,8 @@ namespace Checkmates
                     // With SynchronizingObject set, Exited runs on this form's thread, so
                     // CalibrationExit can show a message box and restart the program.
                     p.SynchronizingObject = this;
-                    p.StartInfo.Arguments = ifl;
+                    // Quoted, so a path with spaces reaches Calibration.exe as one argument.
+                    p.StartInfo.Arguments = "\"" + ifl + "\"";
                     p.Exited += new EventHandler(CalibrationExit);
                     p.EnableRaisingEvents = true;
                     p.Start();

@@ -33,8 +33,17 @@ namespace Checkmates
                 var hasHandle = false;
                 try
                 {
-                    // 単一起動判定
-                    hasHandle = mutex.WaitOne(0, false);
+                    try
+                    {
+                        // 単一起動判定
+                        hasHandle = mutex.WaitOne(0, false);
+                    }
+                    catch (AbandonedMutexException)
+                    {
+                        // 別のアプリケーションがミューテックスを破棄しないで終了した場合
+                        // The mutex is owned now, so the start goes on.
+                        hasHandle = true;
+                    }
 
                     // 単一起動判定の結果
                     if (!hasHandle)
@@ -228,11 +237,6 @@ namespace Checkmates
 
                         }
                     }
-                catch (AbandonedMutexException)
-                {
-                    // 別のアプリケーションがミューテックスを破棄しないで終了した場合
-                    hasHandle = true;
-                }
                 finally
                 {
                     // Mutexを解放する

@@ -103,6 +103,7 @@ namespace GeneralClass
 		// Events
 		protected override void OnSizeChanged(EventArgs e)
 		{
+			base.OnSizeChanged(e);
 			vScrollBar.Left = ClientRectangle.Width - vScrollBar.Width - 1;
 			vScrollBar.Top = 1;
 			vScrollBar.Height = ClientRectangle.Height - 2;

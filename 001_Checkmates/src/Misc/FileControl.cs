@@ -39,9 +39,9 @@ public static class FileControl
             var subdirinfo = srcinfo.GetDirectories();
             foreach (var d in subdirinfo)
             {
-                // A failure deep in the recursion shows a message there and returns false, but the
-                // caller's loop ignores that result and goes on copying.
-                DirectoryCopy(d.FullName, Path.Combine(dstinfo.FullName, d.Name));
+                // A failure deep in the recursion shows a message there and returns false, which
+                // ends the copy here too.
+                if (!DirectoryCopy(d.FullName, Path.Combine(dstinfo.FullName, d.Name))) return false;
             }
         }
         catch (Exception ex)
@@ -64,8 +64,8 @@ public static class FileControl
     {
         if (Directory.Exists(path))
         {
-            // Only top-level files are deleted. Subfolders stay, and files that fail to delete are
-            // skipped silently, yet true is still returned.
+            // Only top-level files are deleted. Subfolders stay. A file that fails to delete is
+            // shown to the user and false is returned.
             var array = Directory.GetFiles(path);
             foreach (var fileName in array)
             {
@@ -73,8 +73,11 @@ public static class FileControl
                 {
                     File.Delete(fileName);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message + "\n" + ex.StackTrace, "警告", MessageBoxButtons.OK,
+                            MessageBoxIcon.Exclamation);
+                    return false;
                 }
             }
         }

@@ -31,8 +31,8 @@ internal class FileSystem
             // Setting the same path again does nothing, so no extra watcher or list rebuild
             // happens.
             if (folderPosition == value) return;
-            // The old watcher is only dropped, not disposed, so it may keep raising events until
-            // collected.
+            // The old watcher is disposed, so it raises no more events for the old folder.
+            fsw?.Dispose();
             fsw = null;
             folderPosition = value;
             // dirList must be set before UpdateList, which enumerates it.
@@ -55,6 +55,8 @@ internal class FileSystem
         // An empty position would make the FileSystemWatcher constructor throw.
         if (LayerPosition == "") return;
 
+        // A watcher made before (by the setter, before syncObj was given) is replaced.
+        fsw?.Dispose();
         // Only direct children are watched. With a Control set as SynchronizingObject, handlers
         // run on the UI thread. Last access is not watched: listing the folders here would
         // itself raise it and refresh again without end.

@@ -38,9 +38,8 @@ namespace Checkmates.Navigator.Core
 
         public bool SetArchive(int year, List<string> top = null, List<string> second = null, List<string> third = null)
         {
-            // The result of SetYear is discarded, so this always returns true.
-            SetYear(year);
-            return true;
+            // The result is that of SetYear: false for a year it does not accept.
+            return SetYear(year);
         }
 
         public bool SetYear(int year)
