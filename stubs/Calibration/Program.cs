@@ -25,7 +25,7 @@ namespace Calibration
 
         static int Main(string[] args)
         {
-            // The caller passes the path unquoted, so a path with spaces arrives in pieces.
+            // The caller passes the path quoted, as one argument; one that arrives in pieces is joined again.
             var file = string.Join(" ", args);
             var sk = new SkewMarks(DocSize.W850H1200, Spacings.InLine6H6V);
             var lines = new List<string>();
