@@ -66,6 +66,7 @@ namespace Checkmates.Tests
             f.SetFormIdBit(3, 1, 9);
             f.SetFormIdBit(4, 1, 8);      // below rank 9: ignored
             Assert.False(f.IsMatchFormId());
+            Assert.False(f.IsDoubleSidedFormFront() || f.IsDoubleSidedFormBack());   // 256 is no sheet's ID
             f.SetFormIdBitR(5, 68, 15);
             Assert.Equal(320u, f.FormIdBits);
             Assert.True(f.IsMatchFormId());
@@ -96,6 +97,27 @@ namespace Checkmates.Tests
         }
 
         [Fact]
+        public void Finder_FindsTheThreeLocalizationPatterns()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "finder-" + Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                using (var img = new Mat(300, 300, MatType.CV_8UC3, Scalar.White))
+                {
+                    foreach (var at in new[] { new Point(30, 30), new Point(200, 30), new Point(30, 200) })
+                    {
+                        img.Rectangle(new Rect(at.X, at.Y, 21, 21), Scalar.Black, -1);   // 1:1:3:1:1 of 3 px modules
+                        img.Rectangle(new Rect(at.X + 3, at.Y + 3, 15, 15), Scalar.White, -1);
+                        img.Rectangle(new Rect(at.X + 6, at.Y + 6, 9, 9), Scalar.Black, -1);
+                    }
+                    img.ImWrite(file);
+                }
+                Assert.True(new Finder.Detect(file).TransformationPoints());
+            }
+            finally { File.Delete(file); }
+        }
+
+        [Fact]
         public void DeSkew_FindsSkewMarkCentresAndFlagsTurnedSheet()
         {
             var sk = new SkewMarks();
@@ -121,6 +143,15 @@ namespace Checkmates.Tests
                 {
                     Assert.True(deSkew.GetQuadrangleVertices3(sk, rotated).Item2);
                 }
+
+                // the lower right mark torn off, a blot below the upper left one: no four corners
+                var lr = sk.FourCorners[2];
+                gray.Rectangle(new Rect((int)(lr.X - sk.Width), (int)(lr.Y - sk.Height), (int)sk.Width * 2, (int)sk.Height * 2), Scalar.White, -1);
+                var ul = sk.FourCorners[0];
+                gray.Rectangle(new Rect((int)(ul.X - sk.Width / 2 - 10), (int)(ul.Y + sk.Height * 0.8), (int)sk.Width, (int)sk.Height), Scalar.Black, -1);
+                Assert.Null(deSkew.GetQuadrangleVertices3(sk, gray).Item1);
+                using (var bgr = gray.CvtColor(ColorConversionCodes.GRAY2BGR))
+                    Assert.Null(deSkew.GetQuadrangleVerticesTmInside(sk, bgr).Item1);
             }
         }
     }

@@ -148,6 +148,36 @@ namespace Checkmates.Tests
         }
 
         [Fact]
+        public void Analyze4_ReportsEachSheetThatFailsAndAlwaysEnds()
+        {
+            var blank = Directory.CreateDirectory(Path.Combine(dir, "blank")).FullName;
+            foreach (var name in new[] { "a.jpg", "b.jpg" })
+                using (var page = new Mat(sk.FormPixY, sk.FormPixX, MatType.CV_8UC3, Scalar.White)) page.ImWrite(Path.Combine(blank, name));
+            var broken = Directory.CreateDirectory(Path.Combine(dir, "broken")).FullName;
+            File.WriteAllBytes(Path.Combine(broken, "c.jpg"), new byte[0]);
+            var ia = new ImageAnalysis4();
+
+            // no skew marks: each sheet is reported once as an error and the run goes on
+            Assert.Equal(new[] { ImageAnalysis.ImageAnalysis.ErroeFlagNumber, ImageAnalysis.ImageAnalysis.ErroeFlagNumber + 1, -1 }, Analyze(ia, blank));
+            var finished = new Thread(() => { });
+            finished.Start();
+            finished.Join();
+            ia.CancelImageAnalysis(finished);   // after the run: nothing to cancel
+            // run again: an unreadable image ends the run, which still reports its end
+            Assert.Equal(new[] { -1 }, Analyze(ia, broken));
+        }
+
+        [Fact]
+        public void Cells_KeepTheirOwnGridAndFollowNoTimingMarks()
+        {
+            var cells = new Cells(300);
+            var cell = cells[1, 3];
+            var noMarks = new Cells(200, new RotatedRect[0]);   // a sheet where no timing mark was found
+            Assert.Equal(new Cells(200)[10, 5], noMarks[10, 5]);
+            Assert.Equal(cell, cells[1, 3]);
+        }
+
+        [Fact]
         public void RankFollowsCalibratedLevelsPerColumn()
         {
             // column 5 calibrated darker than the rest: the same grey reads a lower rank there

@@ -1,6 +1,6 @@
 #define DEBUG_PIXEL_WRITE_UP
 
-#define DEBUG_PIXEL_WRITE
+//#define DEBUG_PIXEL_WRITE
 
 using System;
 using System.Collections.Generic;
@@ -322,7 +322,7 @@ namespace ImageApi.Mark
                 // with all points in mind we search for the squares with the same size of stripes
                 if (vec3d_vertical_lines.Count() == 0)
                 {
-                    result = false;
+                    return false;
                 }
 
                 // probably lines are separated
@@ -337,6 +337,7 @@ namespace ImageApi.Mark
                 Mat labels = new Mat();
                 TermCriteria criteria = new TermCriteria(CriteriaTypes.Eps | CriteriaTypes.MaxIter, 10, 0.1);
                 double compactness = Cv2.Kmeans(InputArray.Create(point2f_vertical_lines), 3, labels, criteria, 3, KMeansFlags.PpCenters, OutputArray.Create(localization_points));
+                result = true;
 
                 QRCodeDetector asd = new QRCodeDetector();
 

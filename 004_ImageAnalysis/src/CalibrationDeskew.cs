@@ -54,7 +54,7 @@ namespace ImageAnalysis
                             // Parts of the output outside the scanned area are filled with white
                             // so they do not read as black marks later.
                             Cv2.WarpPerspective(img, result, transform, pageSize, InterpolationFlags.Linear, BorderTypes.Constant, new Scalar(255, 255, 255));
-                            result.ImWrite(fileNmae);
+                            benriTuuchiGami = !result.ImWrite(fileNmae);
                             if (flipVer0180)
                             {
                                 TraceTextWriter.TraceWithTimeStamp("============ Calibration Deskew Flipped !!! [" + fileNmae + "]");

@@ -3,11 +3,10 @@ using OpenCvSharp;
 
 namespace ImageAnalysis {
     /// <summary>
-    /// Cell positions live in a static grid, so every new Cells replaces the grid that all earlier
-    /// instances read through.
+    /// Cell positions live in a grid of each instance's own.
     /// </summary>
     public struct Cells  {
-        static Answer[,] Grid;
+        readonly Answer[,] Grid;
 
         private struct Answer {
             
@@ -51,7 +50,7 @@ namespace ImageAnalysis {
             // filled mark.
             mCompleteRankPixels = (width / 2 ) * tmHeight;
 
-            if( tmY == null ) {
+            if( tmY == null || tmY.Length == 0 ) {
                 for( var isq = 0; isq < meta.GridX; isq++ )
                     for( var zap = 0; zap < meta.GridY; zap++ )
                         Grid[ zap, isq ] = new Answer ( 

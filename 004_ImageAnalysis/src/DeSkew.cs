@@ -224,7 +224,7 @@ namespace ImageAnalysis
                 }
             }
 
-            if (upper != 4)
+            if (upper != 4 || tmpSkews.Any(s => s.Size.Width == 0))
             {
                 TraceTextWriter.TraceWithTimeStamp("Deskew!!! ERROR Skew Mark検出：4隅が検出出来ない。");
             }
@@ -657,7 +657,6 @@ namespace ImageAnalysis
                             }
                             else if (Math.Abs(old - rr) > Math.Abs(skp.X - rr))
                             {
-                                roop++;
                                 tmp[T] = skp;
                             }
                         }
@@ -674,7 +673,6 @@ namespace ImageAnalysis
                             }
                             else if (Math.Abs(old - rr) > Math.Abs(skp.X - rr))
                             {
-                                roop++;
                                 tmp[T2] = skp;
                             }
                         }

@@ -71,8 +71,8 @@ namespace ImageAnalysis
         public bool IsDoubleSidedFormFront()
         {
             bool ret = false;
-            // GetSheetTable throws when FormIdBits matches no entry in sheetTable, including the
-            // initial value 0.
+            // A FormIdBits that matches no entry in sheetTable, including the initial value 0,
+            // gives no name and so false.
             string shName = GetSheetTable(FormIdBits).Name;
             if (shName == "CM-101F" || shName == "CM-102F")
             {
@@ -87,8 +87,7 @@ namespace ImageAnalysis
         public bool IsDoubleSidedFormBack()
         {
             bool ret = false;
-            // Same lookup as the front check, so it also throws for an ID value that is not in
-            // sheetTable.
+            // Same lookup as the front check, so an ID value that is not in sheetTable gives false.
             string shName = GetSheetTable(FormIdBits).Name;
             if (shName == "CM-101R" || shName == "CM-102R")
             {
@@ -315,7 +314,7 @@ namespace ImageAnalysis
         }
         internal SheetTable GetSheetTable(uint digit)
         {
-            return sheetTable.Where(e => e.Digit == digit).First();
+            return sheetTable.Where(e => e.Digit == digit).FirstOrDefault();
         }
 
         /// <summary>

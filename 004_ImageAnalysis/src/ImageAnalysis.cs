@@ -75,7 +75,7 @@ namespace ImageAnalysis
             if (!mCanceled)
             {
                 mCanceled = true;
-                mCts.Cancel();
+                mCts?.Cancel();
                 // Waits about one second per try, up to ten tries, and then returns whether or not
                 // the thread has ended.
                 for (int i = 0; i < 10; i++)

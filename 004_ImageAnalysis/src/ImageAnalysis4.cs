@@ -27,6 +27,7 @@ namespace ImageAnalysis
         public override void Analyze(string[] args)
         {
             mCanceled = false;
+            mCts = new CancellationTokenSource(); mParaOp.CancellationToken = mCts.Token;
             var sk = new SkewMarks(DocSize.W850H1200, Spacings.InLine6H6V);
 
             // The static brightness rank table is set up before any CellsRankHolder is built,
@@ -90,14 +91,15 @@ namespace ImageAnalysis
                     {
                         string fname = "";
                         // Indexing by progressCount only works because the lock serialises the
-                        // iterations. The count is bumped only on success, so after a failed
-                        // deskew the next iteration opens the same file again.
+                        // iterations. The count is bumped for every file, whether it succeeds or
+                        // not, so each file is read once.
                         fname = files[progressCount];
 
+                        // The colour Mat and gray Mat of the previous file are released before
+                        // they are replaced; the last pair is released in finally.
+                        releaseMat();
                         img = Cv2.ImRead(fname, ImreadModes.Color);
-                        // The colour Mat and gray Mat are replaced on every file. Only the last
-                        // pair is released in finally.
-                        imGray = img.CvtColor(ColorConversionCodes.RGB2GRAY);
+                        imGray = img.CvtColor(ColorConversionCodes.BGR2GRAY);
 
                         (var p, var isC) = deSkew.GetQuadrangleVertices3(sk, imGray);
                         if (p != null)
@@ -158,9 +160,9 @@ namespace ImageAnalysis
                             progressCount++;
                             return;
                         }
-                        // A failed deskew reports -1, the same value used for the end of the run
-                        // and for errors.
-                        OnDone(GenericEventArgs.Create(-1));
+                        // A failed deskew reports its index plus ErroeFlagNumber.
+                        OnDone(GenericEventArgs.Create(progressCount + ErroeFlagNumber));
+                        progressCount++;
                     } // end lock
                 });
                 Thread.Sleep(5);
@@ -176,6 +178,7 @@ namespace ImageAnalysis
             catch (Exception ex)
             {
                 TraceTextWriter.TraceWithExStack(ex, "Abnormal END");
+                OnDone(GenericEventArgs.Create(-1));
             }
             finally
             {

@@ -13,6 +13,7 @@ namespace ImageAnalysis
         public override void Analyze(string[] args)
         {
             mCanceled = false;
+            mCts = new CancellationTokenSource(); mParaOp.CancellationToken = mCts.Token;
 
             if (Directory.Exists(args[0]) == false)
             {
@@ -53,6 +54,7 @@ namespace ImageAnalysis
 
                         fname = files[progressCount];
 
+                        releaseMat();
                         // Color mode always loads three channels, so the CV_8UC3 check mainly
                         // guards against unexpected depth values.
                         img = Cv2.ImRead(fname,ImreadModes.Color);
@@ -162,6 +164,7 @@ namespace ImageAnalysis
             catch (Exception ex)
             {
                 TraceTextWriter.TraceWithExStack(ex, "Abnormal END");
+                OnDone(GenericEventArgs.Create(-1));
             }
             finally
             {

@@ -13,6 +13,7 @@ namespace ImageAnalysis
         public override void Analyze(string[] args)
         {
             mCanceled = false;
+            mCts = new CancellationTokenSource(); mParaOp.CancellationToken = mCts.Token;
             if (Directory.Exists(args[0]) == false)
             {
                 OnDone(GenericEventArgs.Create(-1)); return;
@@ -59,6 +60,7 @@ namespace ImageAnalysis
                         // failures, so each file is read only once.
                         fname = files[progressCount];
 
+                        releaseMat();
                         // AnyColor keeps the file's own channel count, so gray or palette images
                         // fail the CV_8UC3 check below and are logged.
                         img = Cv2.ImRead(fname, ImreadModes.AnyColor);
@@ -169,6 +171,7 @@ namespace ImageAnalysis
             catch (Exception ex)
             {
                 TraceTextWriter.TraceWithExStack(ex, "Abnormal END");
+                OnDone(GenericEventArgs.Create(-1));
             }
             finally
             {
