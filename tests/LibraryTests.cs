@@ -144,11 +144,11 @@ namespace Checkmates.Tests
                     Assert.True(deSkew.GetQuadrangleVertices3(sk, rotated).Item2);
                 }
 
-                // the lower right mark torn off, a blot below the upper left one: no four corners
+                // the lower right mark torn off, a blot below the lower left one: no four corners
                 var lr = sk.FourCorners[2];
                 gray.Rectangle(new Rect((int)(lr.X - sk.Width), (int)(lr.Y - sk.Height), (int)sk.Width * 2, (int)sk.Height * 2), Scalar.White, -1);
-                var ul = sk.FourCorners[0];
-                gray.Rectangle(new Rect((int)(ul.X - sk.Width / 2 - 10), (int)(ul.Y + sk.Height * 0.8), (int)sk.Width, (int)sk.Height), Scalar.Black, -1);
+                var ll = sk.FourCorners[1];
+                gray.Rectangle(new Rect((int)(ll.X - sk.Width / 2 - 12), (int)(ll.Y + sk.Height * 0.8), (int)sk.Width, (int)sk.Height), Scalar.Black, -1);
                 Assert.Null(deSkew.GetQuadrangleVertices3(sk, gray).Item1);
                 using (var bgr = gray.CvtColor(ColorConversionCodes.GRAY2BGR))
                     Assert.Null(deSkew.GetQuadrangleVerticesTmInside(sk, bgr).Item1);

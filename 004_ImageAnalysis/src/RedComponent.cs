@@ -396,8 +396,11 @@ namespace ImageAnalysis
 
             using (var destMinus = new Mat())
             {
+                ret.Dispose();
                 ret = (Scalar)255 - destMinus;
             }
+            im.Dispose();
+            foreach (var plane in planes) plane.Dispose();
 
             return ret;
         }
