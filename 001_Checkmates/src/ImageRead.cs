@@ -167,7 +167,7 @@ namespace Checkmates
             var thread = new Thread(() =>
             {
                 analysis.Analyze(new[] { jobFolder });
-                // 異常終了では-1が来ないため待ちを限る
+                // 終了の-1を待つ（来ない場合に備えて待ちを限る）
                 done.WaitOne(10000);
                 BeginInvoke(new Action(() => ReadDone(jobFolder)));
             });
