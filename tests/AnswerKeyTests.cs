@@ -125,24 +125,34 @@ namespace Checkmates.Tests
         public void Save_WritesOneLinePerItem_AndLoadsBack()
         {
             Write("SHEETA_壊れ.ans", "問1=3,2");
+            // Not patterns of SHEETA: the answer file of a workbook named SHEETA.xlsx, and one of another sheet.
+            Write("SHEETA.ans", "問1=3,2,,単答・単正答,,");
+            Write("SHEETAX_1.ans", "問1=3,2,,単答・単正答,,");
             Click("button4");      // 新規: rows from OMR_SHEETA.ini / OCR_SHEETA.ini
             Assert.Equal(new[] { "番号", "問1", "問2", "記述1" }, Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
             Row(1, "3", "2", "単答・単正答");
             Row(2, "1:4", "2:3", "単答・複正答");
+            Row(3, "", "1", "無条件配点");
+            // 正答画像 on 問1: the picked image is saved on the line of 問1.
+            var jpg = Path.Combine(root, "問1.jpg");
+            File.WriteAllBytes(jpg, new byte[0]);
+            onDialog = f => PickFile(f, jpg);
+            Grid.CurrentCell = Grid[6, 1];
+            typeof(DataGridView).GetMethod("OnCellClick", Any).Invoke(Grid, new object[] { new DataGridViewCellEventArgs(6, 1) });
             Save("期末");
 
             var file = Path.Combine(root, "SHEETA_期末.ans");
             Assert.Contains(file + "を保存しました。", messages);
-            Assert.Equal(new[] { "番号=*,,,対象外(番号),,", "問1=3,2,,単答・単正答,,", "問2=1:4,2:3,,単答・複正答,,", "記述1=,,,正答判別無視,," },
+            Assert.Equal(new[] { "番号=*,,,対象外(番号),,", "問1=3,2,,単答・単正答," + jpg + ",", "問2=1:4,2:3,,単答・複正答,,", "記述1=,1,,無条件配点,," },
                 FileReader.Read(file));
             var saved = GridRows();
 
             var combo = Get<ComboBox>(form, "comboBox採点");
             Click("button4");
-            Assert.Contains("期末", combo.Items.Cast<object>().Select(o => o.ToString()));
+            Assert.Equal(new[] { "", "壊れ", "期末" }, combo.Items.Cast<object>().Select(o => o.ToString()).OrderBy(o => o, StringComparer.Ordinal));
             combo.SelectedItem = "期末";
             Assert.Equal(saved, GridRows());
-            Assert.Equal("7", Get<Label>(form, "labelFullMarks").Text);
+            Assert.Equal("8", Get<Label>(form, "labelFullMarks").Text);
 
             // A line without all seven parts is refused.
             combo.SelectedItem = "壊れ";
@@ -162,6 +172,25 @@ namespace Checkmates.Tests
             Assert.Equal(2, err["列"]);
             Assert.Equal("正答が設定されていません", err["エラーの内容"]);
             Assert.False(File.Exists(Path.Combine(root, "SHEETA_欠落.ans")));
+
+            // The edits are still unsaved: 新規 asks first.
+            Click("button4");
+            Assert.Contains("編集中の採点パターンがあります。\n閉じますか？。", messages);
+        }
+
+        [Fact]
+        public void Save_AfterAFailedFieldLoad_LoadsItAgain()
+        {
+            Click("button4");
+            Row(1, "3", "2", "単答・単正答");
+            Write("FIELD_SHEETA.ini", "フィールド1=番号");
+            Save("再");
+            Assert.False(File.Exists(Path.Combine(root, "SHEETA_再.ans")));
+
+            Write("FIELD_SHEETA.ini", "フィールド1=番号,2桁数字:x:x,0:0:1", "フィールド2=解答1,1桁数字1-9:x:x,0:0:1",
+                "フィールド3=解答2,1桁数字1-9:x:x,0:0:1", "フィールド4=記述,1桁数字0-9:x:x,0:0:1");
+            Save("再");
+            Assert.True(File.Exists(Path.Combine(root, "SHEETA_再.ans")));
         }
 
         [Fact]
@@ -180,6 +209,13 @@ namespace Checkmates.Tests
             Assert.Contains("3:組順個・完答配点で終了設問が指定されていません。", errs);
             Assert.Contains("4:単答・単正答はOCRでは設定できません", errs);
             Assert.False(File.Exists(Path.Combine(root, "SHEETA_規則.ans")));
+
+            // The error list sorted by 行, last first: its top entry goes to row 4.
+            var list = Get<DataGridView>(Get<RARegError>(form, "errForm"), "dataGridView_Error");
+            list.Sort(list.Columns["行"], System.ComponentModel.ListSortDirection.Descending);
+            list.CurrentCell = list.Rows[1].Cells["行"];
+            list.CurrentCell = list.Rows[0].Cells["行"];
+            Assert.Equal(3, Grid.CurrentCell.RowIndex);
 
             Row(3, "", "", "正答判別無視");
             Grid.Rows[0].Cells["relatedQ"].Value = "";
@@ -237,6 +273,8 @@ namespace Checkmates.Tests
         [Fact]
         public void ExcelImport_WritesAnsAndReadOmr()
         {
+            // The last sheet's first scored row is its third, SHEETA's its second.
+            Write("OMR_SHEETC.ini", "[SHEETC]", "TITLE1=番号,番号", "TITLE2=組,クラス", "TITLE3=問1,解答1");
             var book = MakeBook("SHEETA_国語.xlsx");
             onDialog = f =>
             {

@@ -65,15 +65,15 @@ namespace Checkmates
 
         private void dataGridView_Error_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            errRow = Int32.Parse(dt.Rows[dataGridView_Error.CurrentRow.Index]["行"].ToString()) - 1;
-            errColumn = Int32.Parse(dt.Rows[dataGridView_Error.CurrentRow.Index]["列"].ToString());
+            errRow = Int32.Parse(((DataRowView)dataGridView_Error.CurrentRow.DataBoundItem)["行"].ToString()) - 1;
+            errColumn = Int32.Parse(((DataRowView)dataGridView_Error.CurrentRow.DataBoundItem)["列"].ToString());
             ErrorList_Click(sender, e);
         }
 
         private void dataGridView_Error_SelectionChanged(object sender, EventArgs e)
         {
-            errRow = Int32.Parse(dt.Rows[dataGridView_Error.CurrentRow.Index]["行"].ToString()) - 1;
-            errColumn = Int32.Parse(dt.Rows[dataGridView_Error.CurrentRow.Index]["列"].ToString());
+            errRow = Int32.Parse(((DataRowView)dataGridView_Error.CurrentRow.DataBoundItem)["行"].ToString()) - 1;
+            errColumn = Int32.Parse(((DataRowView)dataGridView_Error.CurrentRow.DataBoundItem)["列"].ToString());
             ErrorList_Click(sender, e);
         }
 

@@ -29,7 +29,7 @@ namespace Checkmates
 		/// </summary>
 		private static int SelectDoc;
 		/// <summary>
-		/// Set by any cell edit and cleared after loading, new, CSV import or save. Static like
+		/// Set by any cell edit and cleared after loading, new, CSV import or a successful save. Static like
 		/// SelectDoc.
 		/// </summary>
 		private static bool EditFlag;
@@ -607,6 +607,8 @@ namespace Checkmates
             "複数正答・全一致",
             "複数正答・個別得点",
             "前提連動",
+            "記述式(〇×入力)",
+            "記述式(得点入力)",
             "無条件配点",
             "正答判別無視",
             "対象外(学年)",
@@ -747,8 +749,8 @@ namespace Checkmates
 
 			// Example: sheet "A" and pattern "P" give RootPath\A_P.ans.
 			this.labelFileName.Text = Path.Combine(Common.RootPath, fileNameAfter + "_" + comboBox採点.Text + ".ans");
-			DataSave(labelFileName.Text);
-			EditFlag = false;
+			if (DataSave(labelFileName.Text))
+				EditFlag = false;
 
 			InitCombo採点();
 			return;
@@ -1049,8 +1051,8 @@ namespace Checkmates
 			// 選択したエラーデータ位置
 			int errRow = errForm.errRow;
 			int errCol = errForm.errColumn;
-			// The grid indexer takes the column first and then the row. Both values come from the
-			// error list as stored: 行 is 1-based and 列 is a column index.
+			// The grid indexer takes the column first and then the row. The error list gives 行 less
+			// one, a 0-based row index, and 列 as stored, a column index.
 			dataGridViewTITLE.CurrentCell = dataGridViewTITLE[errCol, errRow];
 
 			// 採点方式は、すぐに編集可能にしておく
@@ -1763,6 +1765,9 @@ namespace Checkmates
 						err = scoringSystem + "が指定された場合、正答は指定できません";
 						return false;
 					}
+					// 無条件配点 gives its score to everyone, so it needs one.
+					if (scoringSystem == "無条件配点")
+						return CheckScore(score, out err);
 					if (!string.IsNullOrEmpty(score))
 					{
 						err = scoringSystem + "が指定された場合、配点は指定できません";
@@ -1820,8 +1825,8 @@ namespace Checkmates
 		// FIELD/OMR/OCRのデータを取得する
 		private bool GetDetailData()
 		{
-			// Configs are reloaded only when the selected sheet name changes. Repeated checks for
-			// the same sheet reuse the loaded objects.
+			// Configs are reloaded only when the selected sheet name changes or the last load
+			// failed. Repeated checks for the same sheet reuse the loaded objects.
 			if (_sheetName == dataGridView1.CurrentRow?.Cells["SheetName"].Value.ToString()) return true;
 
 			_sheetName = dataGridView1.CurrentRow?.Cells["SheetName"].Value.ToString();
@@ -1833,18 +1838,21 @@ namespace Checkmates
 			string filePath;
 			if ((_field = FieldFile.GetField(Common.RootPath + "\\" + "FIELD_" + _sheetName + ".ini")) == null)
 			{
+				_sheetName = null;
 				return false;
 			}
 			// 採点時に必要な値をセットする
 			filePath = Common.RootPath + "\\" + "OMR_" + _sheetName + ".ini";
 			if ((_omrConfigIni = new OmrConfigIniFile().GetOmrConfigIni(filePath)) == null)
 			{
+				_sheetName = null;
 				return false;
 			}
 
 			filePath = Common.RootPath + "\\" + "OCR_" + _sheetName + ".ini";
 			if ((_ocrConfigIni = new OcrConfigIniFile().GetOcrConfigIni(filePath)) == null)
 			{
+				_sheetName = null;
 				return false;
 			}
 			return true;
@@ -1861,8 +1869,8 @@ namespace Checkmates
 					if (openFileDialog1.ShowDialog() == DialogResult.OK)
 					{
 						// Column 6 is the answer-image button; the chosen path is written to
-						// column 7.
-						dataGridViewTITLE[7, dataGridViewTITLE.CurrentCell.RowIndex].Value = openFileDialog1.FileName;
+						// column 8, the file name that save writes.
+						dataGridViewTITLE[8, dataGridViewTITLE.CurrentCell.RowIndex].Value = openFileDialog1.FileName;
 					}
 					return;
 				}
@@ -2535,7 +2543,7 @@ namespace Checkmates
 			DataTable csvTable = new DataTable();        // CSVファイル用のデータテーブル
 			DataTable errTable = new DataTable();		// ExcelファイルのErrチェック用
 			int i;
-			int cnt2=0;		//ダミー以降
+			int[] cnt2 = new int[dataGridView1.Rows.Count];		//ダミー以降
 
 			// エラー行列
 			if(errForm != null)
@@ -2640,11 +2648,9 @@ namespace Checkmates
 							NewRow["正解"] = "";
 							if (cnt_dmy == 0)
 							{
-								// cnt2 holds the position of the first row defaulted to 正答判別無視. It
-								// is shared across sheets; each sheet that has such a row
-								// overwrites it, and the value left after the loop is the start
-								// row for every workbook.
-								cnt2 = cnt;
+								// cnt2 holds, per sheet, the position of the first row defaulted to
+								// 正答判別無視: the start row for that sheet's workbooks.
+								cnt2[i] = cnt;
 								cnt_dmy = 1;
 							}
 						}
@@ -2711,7 +2717,7 @@ namespace Checkmates
 				// The sheet's table is filled in place and never reset between workbooks. A later
 				// workbook for the same sheet keeps the earlier workbook's values in rows it does
 				// not set.
-				if(!ExceltoANSFile(FileNm[i], xls, dsXls.Tables[j], cnt2, ref SubjCode))
+				if(!ExceltoANSFile(FileNm[i], xls, dsXls.Tables[j], cnt2[j], ref SubjCode))
 				{
 					//"ファイルのフォーマットに誤りがあります。"
 					var NewRow = errTable.NewRow();

@@ -14,11 +14,11 @@ namespace Checkmates.Controls
             Items.Add("");
             try
             {
-                // Matches files named "<setup><separator><answer>.ans" in the root folder.
-                foreach (string fname in Directory.GetFiles(Common.RootPath, cnfName + "*.ans"))
+                // Matches files named "<setup>_<answer>.ans" in the root folder.
+                foreach (string fname in Directory.GetFiles(Common.RootPath, cnfName + "_*.ans"))
                 {
                     string ansname = Path.GetFileNameWithoutExtension(fname);
-                    // Drops the setup name plus one separator character, e.g. "exam1_A" with
+                    // Drops the setup name plus the separator, e.g. "exam1_A" with
                     // "exam1" gives "A".
                     ansname = ansname.Substring(cnfName.Length + 1);
                     Items.Add(ansname);
