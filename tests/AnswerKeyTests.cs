@@ -217,7 +217,11 @@ namespace Checkmates.Tests
             list.CurrentCell = list.Rows[0].Cells["行"];
             Assert.Equal(3, Grid.CurrentCell.RowIndex);
 
-            Row(3, "", "", "正答判別無視");
+            // 記述式(得点入力) is picked from the list (it clears the answer).
+            Grid.CurrentCell = Grid["ScoringSystem", 3];
+            Grid.BeginEdit(true);
+            ((ComboBox)Grid.EditingControl).SelectedItem = "記述式(得点入力)";
+            Grid.EndEdit();
             Grid.Rows[0].Cells["relatedQ"].Value = "";
             Row(2, "0", "2", "組順個・完答配点_終了");
             Save("規則");
