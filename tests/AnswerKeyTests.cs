@@ -230,6 +230,18 @@ namespace Checkmates.Tests
         }
 
         [Fact]
+        public void CheckBoxClick_OnAnUnsetCell_ChecksIt()
+        {
+            var grid = new Checkmates.Controls.DataGridViewEx { AllowUserToAddRows = false };
+            grid.Columns.Add(new DataGridViewCheckBoxColumn());
+            grid.Rows.Add();
+            new Form { Controls = { grid } }.Show();
+            grid.CurrentCell = grid[0, 0];
+            typeof(DataGridView).GetMethod("OnCellContentClick", Any).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+            Assert.Equal(true, grid[0, 0].Value);
+        }
+
+        [Fact]
         public void CsvImport_FillsTheGrid()
         {
             var csv = Path.Combine(root, "key.csv");

@@ -57,9 +57,8 @@ namespace Checkmates.Controls
                 // 選択行のセルへ内容をセット
                 foreach (var row in _selectedRows)
                 {
-                    // SetValues writes from the first column, so this places the value in column
-                    // 0, not necessarily the clicked column.
-                    row.SetValues(base.CurrentCell.Value);
+                    // The value goes to the clicked column of each row.
+                    row.Cells[base.CurrentCell.ColumnIndex].Value = base.CurrentCell.Value;
                     // Clicking a cell collapses the selection, so the saved rows are re-selected
                     // to keep them visible.
                     row.Selected = true; // チェック作業用選択状態表示
@@ -145,8 +144,8 @@ namespace Checkmates.Controls
                 return;
             }
 
-            // Value is cast straight to bool, so a null or non-bool cell value throws.
-            var value = !(bool)base.CurrentRow.Cells[e.ColumnIndex].Value;
+            // A value never set (null or DBNull) counts as unchecked.
+            var value = !(base.CurrentRow.Cells[e.ColumnIndex].Value as bool? ?? false);
             if (_selectedRows.Count == 0)
             {
                 // 選択された行がない場合は対象行だけを反転
