@@ -317,6 +317,24 @@ namespace Checkmates.Tests
         }
 
         [Fact]
+        public void ExcelImport_TwoBooksOfOneSheet_EachKeepsItsOwnRows()
+        {
+            var first = MakeBook("SHEETA_国語.xlsx");
+            var second = MakeBook("SHEETA_数学.xlsx");
+            using (var wb = new ClosedXML.Excel.XLWorkbook(second))
+            {
+                wb.Worksheet(1).Row(4).Clear();      // no 問2
+                wb.SaveAs(second);
+            }
+            onDialog = f => PickFile(f, "\"" + first + "\" \"" + second + "\"");
+            Click("button_ExcelImport");
+
+            Assert.Contains("2個のファイルを取込みました。", messages);
+            Assert.Equal(new[] { "番号=*,,,対象外(番号),,", "問1=3,2,,単答・単正答,,", "問2=,,,正答判別無視,," },
+                FileReader.Read(Path.Combine(root, "SHEETA_数学.ans")));
+        }
+
+        [Fact]
         public void ExcelImport_BadWorkbooks_AreListedAndNothingWritten()
         {
             var unnamed = MakeBook("国語.xlsx");

@@ -2660,6 +2660,9 @@ namespace Checkmates
 				}
 			}
 
+			// The defaults that each workbook starts from.
+			dsXls.AcceptChanges();
+
 			// ファイルの選択
 			openFileDialog1.FileName = "";
 			openFileDialog1.Filter = "Excelブック(*.xlsx)|*.xlsx|Excel2000-2003ブック(*.xls)|*.xls|全てのファイル(*.*)|*.*";
@@ -2714,9 +2717,9 @@ namespace Checkmates
 
 				// 当該エクセルデータをANSファイルに変換する
 				int SubjCode = 0;
-				// The sheet's table is filled in place and never reset between workbooks. A later
-				// workbook for the same sheet keeps the earlier workbook's values in rows it does
-				// not set.
+				// The sheet's table goes back to its defaults and is filled in place, so rows a
+				// workbook does not set keep the defaults, not an earlier workbook's values.
+				dsXls.Tables[j].RejectChanges();
 				if(!ExceltoANSFile(FileNm[i], xls, dsXls.Tables[j], cnt2[j], ref SubjCode))
 				{
 					//"ファイルのフォーマットに誤りがあります。"
