@@ -194,6 +194,19 @@ namespace Checkmates.Tests
         }
 
         [Fact]
+        public void Save_LoadedPrerequisiteOutsideTheRows_IsListed()
+        {
+            Write("SHEETA_前提.ans", "番号=*,,,対象外(番号),,", "問1=1:4,2:3,,単答・複正答,,", "問2=1:4,2:3,9,前提連動,,", "記述1=,,,正答判別無視,,");
+            var combo = Get<Checkmates.Controls.CmbAnsList>(form, "comboBox採点");
+            combo.InitCombo("SHEETA");
+            combo.SelectedItem = "前提";
+            Save("前提");
+
+            Assert.Equal("3:採点方式に前提連動が指定されていますが、前提設問Noが指定されていません。",
+                Errors().Rows.Cast<DataRow>().Select(r => r["行"] + ":" + r["エラーの内容"]).Single());
+        }
+
+        [Fact]
         public void Save_RowRules_AreAllListedAndNothingWritten()
         {
             Click("button4");

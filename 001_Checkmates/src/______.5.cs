@@ -818,7 +818,7 @@ namespace Checkmates
 				if (dataGridViewTITLE.Rows[i].Cells["ScoringSystem"].Value.ToString() == "前提連動")
 				{
 					int rQ;
-					if (!int.TryParse(dataGridViewTITLE.Rows[i].Cells["relatedQ"].Value?.ToString(), out rQ))
+					if (!int.TryParse(dataGridViewTITLE.Rows[i].Cells["relatedQ"].Value?.ToString(), out rQ) || rQ < 1 || rQ > dataGridViewTITLE.Rows.Count)
 					{
 						// エラー行の登録
 						DataRow newRow = errData.NewRow();
