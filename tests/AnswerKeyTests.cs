@@ -352,7 +352,13 @@ namespace Checkmates.Tests
         {
             var unnamed = MakeBook("国語.xlsx");
             var noSystem = MakeBook("SHEETB_数学.xlsx", "大問", "解答", "正解", "得点", "前提設問No.", "連番", "科目", "採点");
-            foreach (var book in new[] { unnamed, noSystem })
+            var pastRows = MakeBook("SHEETA_英語.xlsx");
+            using (var wb = new ClosedXML.Excel.XLWorkbook(pastRows))
+            {
+                wb.Worksheet(1).Cell(3, 6).Value = "9";      // 連番 past the sheet's rows
+                wb.SaveAs(pastRows);
+            }
+            foreach (var book in new[] { unnamed, noSystem, pastRows })
             {
                 onDialog = f => PickFile(f, book);
                 Click("button_ExcelImport");
@@ -361,6 +367,7 @@ namespace Checkmates.Tests
             Assert.Contains("0個のファイルを取込みました。\r\n\r\n以下のファイルはエラーのため取込めませんでした。\r\n\r\n"
                 + "国語.xlsx Excelブックのファイル名に帳票名が含まれていません。\r\n", messages);
             Assert.Contains(messages, m => m.Contains("SHEETB_数学.xlsx ファイルのフォーマットに誤りがあります。"));
+            Assert.Contains(messages, m => m.Contains("SHEETA_英語.xlsx ファイルのフォーマットに誤りがあります。"));
             Assert.Empty(Directory.GetFiles(root, "*.ans"));
             Assert.False(Directory.Exists(Path.Combine(root, Common.FourDigitYear)));
         }

@@ -3030,10 +3030,17 @@ namespace Checkmates
 					// one.
 					i++;
 				}
+				else if(j < 1 || j > ANSData.Rows.Count)
+				{
+					// A 連番 outside the sheet's rows: the book does not fit the sheet and is reported
+					// as malformed.
+					SubjCode = 0;
+					break;
+				}
 				else if(itemText != "")
 				{
-					// 連番 is a 1-based index into the sheet's default rows. It must lie between 1
-					// and the row count. A row with an empty item name keeps the default values.
+					// 連番 is a 1-based index into the sheet's default rows, between 1 and the row
+					// count. A row with an empty item name keeps the default values.
 					ANSData.Rows[int.Parse(serialText)-1]["正解"] = ansText;
 					ANSData.Rows[int.Parse(serialText)-1]["配点"] = scoreText;
 					ANSData.Rows[int.Parse(serialText)-1]["採点方式"] = typText;
