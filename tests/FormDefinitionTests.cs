@@ -347,12 +347,9 @@ namespace Checkmates.Tests
         [Fact]
         public void DeletingOcrZone_KeepsEachFrameWithItsCells()
         {
-            var f = NewSheet("S");
+            var f = EditSheet();
             try
             {
-                Get<PictureBox>(f, "pictureBox1").Refresh();
-                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("番号");
-                DefineField(f, 0);
                 AddFrame(f, 400, 400);
                 Get<RadioButton>(f, "radioButtonOCR").Checked = true;
                 AddFrame(f, 1000, 300);
@@ -368,12 +365,9 @@ namespace Checkmates.Tests
         [Fact]
         public void DeletingOcrZone_OnNewSheet_KeepsFrameGroupsApart()
         {
-            var f = NewSheet("S");
+            var f = EditSheet();
             try
             {
-                Get<PictureBox>(f, "pictureBox1").Refresh();
-                Get<DataGridView>(f, "dataGridViewフィールド").Rows.Add("番号");
-                DefineField(f, 0);
                 AddFrame(f, 400, 400);
                 AddFrame(f, 400, 900);
                 var recs = Get<RecObjIterator>(f, "recIter").Recs;
